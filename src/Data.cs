@@ -9,7 +9,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using CarWasher.Sound;
 using CarWasher.GUI;
 using CarWasher.StateManagement;
-using CarWasher.Entities;
 using Microsoft.Xna.Framework;
 
 namespace CarWasher

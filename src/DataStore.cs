@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 
-using CarWasher.Handlers;
 using CarWasher.Graphics;
-using CarWasher.MapCell;
 using CarWasher.StateManagement;
 using CarWasher.StateManagement.States;
 

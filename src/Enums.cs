@@ -43,7 +43,8 @@ namespace CarWasher
 
     public enum CollisionType
     {
-        CarToProjectile
+        CarToProjectile,
+        Player_Projectile
     }
 
     public enum Direction
@@ -52,7 +53,9 @@ namespace CarWasher
         North,
         South,
         East,
-        West
+        West,
+        Left = West,
+        Right = East
     }
 
     public enum EntityType

@@ -132,7 +132,7 @@ namespace CarWasher.GUI
             m_images.Add(img);
         }
 
-        public void AddCaption(int positionX, int positionY, string text, int fontSize, bool center)
+        public void AddCaption(int positionX, int positionY, string text, int fontSize, bool center = false)
         {
             m_text.Add(new Caption(positionX, positionY, FormatString(text, fontSize), fontSize, center));
         }

@@ -10,7 +10,7 @@ namespace CarWasher.GUI
         public string Text;
         public SpriteFont Font;
 
-        public Caption(int x, int y, string text, int fontSize, bool centered)
+        public Caption(int x, int y, string text, int fontSize, bool centered = false)
         {
             X = x;
             Y = y;

@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Xna.Framework;
-using CarWasher.Collision;
 using CarWasher.Ninjas;
 using CarWasher.Projectiles;
 using CarWasher.Sound;

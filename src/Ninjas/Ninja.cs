@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CarWasher.Graphics;
-using CarWasher.Xml;
 using CarWasher.Sound;
 
 namespace CarWasher.Ninjas
@@ -40,6 +39,8 @@ namespace CarWasher.Ninjas
             get { return m_currentAnimType.action; }
             set { SetAnimation(Direction, value); }
         }
+
+        protected NinjaAction m_action { get { return m_currentAnimType.action; } }
 
         public Direction Direction
         {

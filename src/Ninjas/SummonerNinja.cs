@@ -3,7 +3,6 @@ using System.Linq;
 using CarWasher.Graphics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using CarWasher.Cars;
 using CarWasher.Sound;
 
 namespace CarWasher.Ninjas

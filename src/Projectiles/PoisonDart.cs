@@ -3,8 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using CarWasher.Graphics;
 using Microsoft.Xna.Framework.Input;
-using CarWasher.Cars;
-using CarWasher.Tools;
 using System.Xml.Serialization;
 using CarWasher.Sound;
 

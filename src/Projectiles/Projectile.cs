@@ -4,10 +4,7 @@ using System.Linq;
 using CarWasher.Ninjas;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
-using CarWasher.Cars;
-using CarWasher.Tools;
 using CarWasher.Graphics;
-using CarWasher.Xml;
 
 namespace CarWasher.Projectiles
 {

@@ -1,8 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
-using CarWasher.MapCell;
 using CarWasher.Graphics;
-using CarWasher.Handlers;
 using CarWasher.Sound;
 
 namespace CarWasher.Projectiles
@@ -27,7 +25,7 @@ namespace CarWasher.Projectiles
             SetAnimation(Direction, ProjectileAction.Move);
             // Shows the first frame right away so the balloon is not drawn with a stale frame
             // before its first animate call.
-            m_sprite.CurrentFrame = (int)m_currentAnim[m_animSequence].Frame;
+            m_sprite.CurrentFrame = m_currentAnim[m_animSequence].Frame;
             m_sprite.Center = position;
             m_dirtiness = 100.0f;
 

@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using CarWasher.Sound;
 using CarWasher.Ninjas;
-using RandomNumbers;
+using static CarWasher.RandomNumbers;
 namespace CarWasher.Upgrades
 {
 	/// <summary>

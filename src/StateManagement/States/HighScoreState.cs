@@ -4,9 +4,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using CarWasher.GUI;
 using CarWasher.Graphics;
-using CarWasher.InputManagement;
 using CarWasher.Sound;
-using CarWasher.HiScoreIO;
 
 namespace CarWasher.StateManagement.States
 {

@@ -30,7 +30,7 @@ namespace CarWasher.StateManagement.States
 			m_gameLevel = 5;
 
 			levelGoalsMessage = "Polish at least 7 cars and earn $150 or more!";
-			levelToUnlock     =  10;
+			levelToUnlock     =  11;
 
 			Globals.ninjaManager.DisableNinjaSpawn( NinjaType.Flame );
 			Globals.ninjaManager.DisableNinjaSpawn( NinjaType.Sword );

@@ -7,7 +7,6 @@ using CarWasher.StateManagement.States;
 using CarWasher.GUI;
 using CarWasher.Graphics;
 using CarWasher.Sound;
-using CarWasher.Handlers;
 
 namespace CarWasher.StateManagement.States
 {

@@ -15,8 +15,8 @@ namespace CarWasher.StateManagement.States
             : base(game, CWState.StoryModeLvl20)
         {
             m_numLevels = 10;
-            m_levelThresholds = new int[m_numLevels] { 0,0,0,0,0,0,0, 0, int.MaxValue, int.MaxValue };
-            m_ninjaSpawnTimes = new int[m_numLevels] { 0, 30, 25, 20, 15, 13, 10, 10, 8, 6 };
+            m_levelThresholds = new int[] { 0,0,0,0,0,0,0, 0, int.MaxValue, int.MaxValue };
+            m_ninjaSpawnTimes = new int[] { 0, 30, 25, 20, 15, 13, 10, 10, 8, 6 };
             m_carSpawnTimes = new int[10] { 10, 10, 10, 10, 10, 10, 10, 9, 9, 8 };
 
             m_gameLevel = 8;

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using CarWasher;
 using CarWasher.GUI;
-using CarWasher.Cars;
 using CarWasher.Ninjas;
 using System.Timers;
 

@@ -160,7 +160,8 @@ namespace CarWasher.StateManagement.States
 
 		public override void Enter()
 		{
-
+			// Days won since the calendar was last open unlock the extra modes they reach.
+			SetPlayerLevel( Data.CurrentPlayer.StoryLevel );
 		}
 
 		public override void Exit()
