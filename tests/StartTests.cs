@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Xml.Serialization;
+using Microsoft.Xna.Framework.Input;
+using CarWasher.Menus;
+using CarWasher.StateManagement;
+using CarWasher.StateManagement.States;
+using Xunit;
+
+namespace CarWasher.Tests
+{
+    [Collection("Game")]
+    public class StartTests
+    {
+        readonly GameFixture m_game;
+
+        public StartTests(GameFixture game)
+        {
+            m_game = game;
+        }
+
+        internal static List<MenuItem> MenuItems(GameState state)
+        {
+            object menu = typeof(BaseMenuState).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(state);
+            return ((Menu)menu).Items;
+        }
+
+        /// <summary>
+        /// Brings the game to the main menu the way a player does, from wherever it is.
+        /// </summary>
+        internal static void ToMainMenu(GameFixture game)
+        {
+            if (game.Top.StateType == CWState.Logo)
+            {
+                game.Frames(200);
+                Assert.Equal(CWState.Title, game.Top.StateType);
+                game.Press(Buttons.Start);
+                game.Frames(3);
+            }
+            game.Run(() => game.Manager.ClearStates(CWState.MainMenu));
+            game.Frames(1);
+        }
+
+        [Fact]
+        public void LogoTitleAndSignInReachTheMainMenuWithASavedProfile()
+        {
+            ToMainMenu(m_game);
+
+            Assert.Equal(CWState.MainMenu, m_game.Top.StateType);
+            List<string> items = m_game.Run(() => MenuItems(m_game.Manager.CurrentState).ConvertAll(item => item.ItemText));
+            Assert.Equal(new[] { "Story", "???", "Resume Game", "Save Game", "Load Game", "???", "???", "Options", "Quit" }, items);
+            Assert.Equal(new[] { false, true, true, true, true, true, true, false, false },
+                m_game.Run(() => MenuItems(m_game.Manager.CurrentState).ConvertAll(item => item.IsDisabled)));
+
+            string save = Path.Combine(m_game.SaveFolder, "CarWasher", "Car Washer", "PlayerData.sav");
+            using (Stream stream = File.OpenRead(save))
+            {
+                List<PlayerData> players = (List<PlayerData>)new XmlSerializer(typeof(List<PlayerData>)).Deserialize(stream);
+                Assert.Equal(System.Environment.UserName, players[0].Name);
+                Assert.Equal(1, players[0].StoryLevel);
+            }
+        }
+    }
+}
