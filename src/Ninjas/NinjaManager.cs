@@ -168,9 +168,9 @@ namespace CarWasher.Ninjas
 
         /// <summary>
         /// Makes a ninja of the given type now and registers it for collisions.
-        /// The types with no ninja class of their own (water balloon, shuriken, blow dart and
-        /// poison blow dart) throw the projectile they are named after from one of their spawn
-        /// points; the smoke bomb and assassin have neither and make nothing.
+        /// The types with no ninja class of their own (water balloon, smoke bomb, shuriken, blow
+        /// dart and poison blow dart) throw the projectile they are named after from one of their
+        /// spawn points.
         /// </summary>
         public void spawnNinja(NinjaType type)
         {
@@ -212,6 +212,9 @@ namespace CarWasher.Ninjas
                 case NinjaType.KiteBomber:
                     AddNinja(new KiteBomberNinja());
                     break;
+                case NinjaType.Assassin:
+                    AddNinja(new AssassinNinja());
+                    break;
                 case NinjaType.ThrowingStar:
                     AddNinja(new ThrowingStarNinja());
                     break;
@@ -228,6 +231,7 @@ namespace CarWasher.Ninjas
                     AddNinja(new SummonerNinja(type));
                     break;
                 case NinjaType.WaterBalloon:
+                case NinjaType.SmokeBomb:
                 case NinjaType.Shuriken:
                 case NinjaType.BlowDart:
                 case NinjaType.PoisonBlowDart:
@@ -254,6 +258,8 @@ namespace CarWasher.Ninjas
             {
                 case NinjaType.WaterBalloon:
                     return Globals.projectileManager.GetProjectile<WaterBalloon>() != null;
+                case NinjaType.SmokeBomb:
+                    return Globals.projectileManager.GetProjectile<SmokeBomb>() != null;
                 case NinjaType.Shuriken:
                     return Globals.projectileManager.GetProjectile<Shuriken>() != null;
                 case NinjaType.BlowDart:
@@ -383,20 +389,13 @@ namespace CarWasher.Ninjas
         }
 
         /// <summary>
-        /// The weight of a type for the next spawn: 0 when disabled or when nothing can be made
-        /// for it, the custom rate when one is set, otherwise the type's own spawn chance.
+        /// The weight of a type for the next spawn: 0 when disabled, the custom rate when one is
+        /// set, otherwise the type's own spawn chance.
         /// </summary>
         private int GetSpawnRate(NinjaType type, int gameLevel)
         {
             if (m_disabledNinjas.Contains(type))
                 return 0;
-
-            switch (type)
-            {
-                case NinjaType.SmokeBomb:
-                case NinjaType.Assassin:
-                    return 0;
-            }
 
             int customRate;
             if (m_customSpawnRates.TryGetValue(type, out customRate))
@@ -426,6 +425,8 @@ namespace CarWasher.Ninjas
                     return (int)ElectricNinja.GetSpawnChance(gameLevel);
                 case NinjaType.KiteBomber:
                     return (int)KiteBomberNinja.GetSpawnChance(gameLevel);
+                case NinjaType.Assassin:
+                    return (int)AssassinNinja.GetSpawnChance(gameLevel);
                 case NinjaType.ThrowingStar:
                     return (int)ThrowingStarNinja.GetSpawnChance(gameLevel);
                 case NinjaType.Sword:
@@ -456,8 +457,8 @@ namespace CarWasher.Ninjas
 
         /// <summary>
         /// Throws the projectile a ninja type is named after, from one of the type's spawn points
-        /// in Ninjas.xml; the balloon and the shuriken fly at the washing station, the darts find
-        /// the player themselves.
+        /// in Ninjas.xml; the balloon and the shuriken fly at the washing station, the smoke bomb
+        /// bursts over it, the darts find the player themselves.
         /// </summary>
         private void ThrowProjectile(NinjaType type)
         {
@@ -473,6 +474,9 @@ namespace CarWasher.Ninjas
             {
                 case NinjaType.WaterBalloon:
                     projectile = new WaterBalloon(position, moveDirection);
+                    break;
+                case NinjaType.SmokeBomb:
+                    projectile = new SmokeBomb(position, Waypoints.WashingStation, Config.Projectiles.SmokeBomb.LifeSpan);
                     break;
                 case NinjaType.Shuriken:
                     projectile = new Shuriken(position, moveDirection);

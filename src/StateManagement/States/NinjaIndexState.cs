@@ -11,9 +11,9 @@ namespace CarWasher.StateManagement.States
     /// <summary>
     /// One page of the Ninja Pocket Guide: the ninja's name, its description and the ninja itself
     /// looping its attack through Ninja.GUIUpdate. The types that are only a thrown projectile
-    /// (see NinjaManager.spawnNinja) have no ninja to show; the water balloon and the shuriken are
-    /// thrown again and again instead. NijaIndexMenuState pushes it, then calls SetNinjaData.
-    /// Back, B, A or Start return to the menu.
+    /// (see NinjaManager.spawnNinja) have no ninja to show; the water balloon, the smoke bomb and
+    /// the shuriken are thrown again and again instead. NijaIndexMenuState pushes it, then calls
+    /// SetNinjaData. Back, B, A or Start return to the menu.
     /// </summary>
     public class NinjaIndexState : GameState
     {
@@ -326,6 +326,8 @@ namespace CarWasher.StateManagement.States
                     return new ElectricNinja();
                 case NinjaType.KiteBomber:
                     return new KiteBomberNinja();
+                case NinjaType.Assassin:
+                    return new AssassinNinja();
                 case NinjaType.ThrowingStar:
                     return new ThrowingStarNinja();
                 case NinjaType.Sword:
@@ -343,8 +345,9 @@ namespace CarWasher.StateManagement.States
 
         /// <summary>
         /// Throws the water balloon or the shuriken from the ninja's place across the page, as
-        /// soon as the last one has left it. The blow darts are not thrown here: they strike the
-        /// player. The smoke bomb and the assassin have nothing to throw.
+        /// soon as the last one has left it. The smoke bomb bursts at the middle of the page and
+        /// shows for the guide's display time. The blow darts are not thrown here: they strike the
+        /// player.
         /// </summary>
         private void ThrowProjectile()
         {
@@ -356,6 +359,13 @@ namespace CarWasher.StateManagement.States
                     if (Globals.projectileManager.GetProjectile<WaterBalloon>() == null)
                     {
                         projectile = new WaterBalloon(m_position, Vector2.UnitX);
+                    }
+                    break;
+                case NinjaType.SmokeBomb:
+                    if (Globals.projectileManager.GetProjectile<SmokeBomb>() == null)
+                    {
+                        projectile = new SmokeBomb(m_position, new Vector2(Data.ScreenWidth / 2, m_position.Y),
+                            (int)(Config.NinjaIndex.SmokeBombNinja_SmokeBombDisplay * 1000));
                     }
                     break;
                 case NinjaType.Shuriken:
