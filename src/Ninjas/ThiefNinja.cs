@@ -38,7 +38,15 @@ namespace CarWasher.Ninjas
         /// Create a new ninja thief
         /// </summary>
         public ThiefNinja()
-            : base(NinjaType.Thief)
+            : this(NinjaType.Thief)
+        {
+        }
+
+        /// <summary>
+        /// For ninjas that sneak up like the thief but strike differently.
+        /// </summary>
+        protected ThiefNinja(NinjaType type)
+            : base(type)
         {
             SetAnimation(Direction.East, NinjaAction.Prepare);
             m_sprite.CurrentFrame = m_currentAnim[m_animSequence].Frame;
@@ -161,10 +169,7 @@ namespace CarWasher.Ninjas
                         (Direction == Direction.North && Globals.player.Position == Data.NorthPlayerPosition) ||
                         (Direction == Direction.South && Globals.player.Position == Data.SouthPlayerPosition))
                     {
-                        // The 15% is truncated toward zero. For example, 250 loses 37 and keeps
-                        // 213. Any amount under 7 loses nothing.
-                        Globals.player.Money -= (int)(Globals.player.Money * .15);
-                        SoundManager.PlayCue("Pickpocket");
+                        Strike();
                         exiting = true;
                     }
                     else
@@ -419,6 +424,17 @@ namespace CarWasher.Ninjas
             // Set the new sprite frame
             m_sprite.CurrentFrame = m_currentAnim[m_animSequence].Frame;
             m_frameTimeMS = 0;
+        }
+
+        /// <summary>
+        /// The thief's attack on a player it reached.
+        /// </summary>
+        protected virtual void Strike()
+        {
+            // The 15% is truncated toward zero. For example, 250 loses 37 and keeps
+            // 213. Any amount under 7 loses nothing.
+            Globals.player.Money -= (int)(Globals.player.Money * .15);
+            SoundManager.PlayCue("Pickpocket");
         }
 
         /// <summary>
