@@ -27,7 +27,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Brings the game to the main menu the way a player does, from wherever it is.
+        /// Brings the game to a fresh main menu the way a player does, from wherever it is.
         /// </summary>
         internal static void ToMainMenu(GameFixture game)
         {
@@ -38,7 +38,8 @@ namespace CarWasher.Tests
                 game.Press(Buttons.Start);
                 game.Frames(3);
             }
-            game.Run(() => game.Manager.ClearStates(CWState.MainMenu));
+            // No game left running by an earlier test, as after a game over.
+            game.Run(() => { Globals.currentGame = null; game.Manager.ClearStates(CWState.MainMenu); });
             game.Frames(1);
         }
 
