@@ -78,6 +78,7 @@ namespace CarWasher.Tests
                     TimeSpan step = TimeSpan.FromMilliseconds(stepMS);
                     m_total += step;
                     GameTime time = new GameTime(m_total, step);
+                    FrameworkDispatcher.Update();
                     Manager.Update(time);
                     Sound.SoundManager.Update();
                 }

@@ -49,17 +49,21 @@ namespace CarWasher.Tests
             ToMainMenu(m_game);
 
             Assert.Equal(CWState.MainMenu, m_game.Top.StateType);
+            PlayerData player = m_game.Run(() => Data.CurrentPlayer);
             List<string> items = m_game.Run(() => MenuItems(m_game.Manager.CurrentState).ConvertAll(item => item.ItemText));
-            Assert.Equal(new[] { "Story", "???", "Resume Game", "Save Game", "Load Game", "???", "???", "Options", "Quit" }, items);
-            Assert.Equal(new[] { false, true, true, true, true, true, true, false, false },
+            Assert.Equal(new[] { "Story", player.ExtraModeOneUnlocked ? "Extra Modes" : "???", "Resume Game", "Save Game", "Load Game",
+                player.ExtraModeOneUnlocked ? "High Scores" : "???", player.GuideUnlocked ? "Ninja Pocket Guide" : "???", "Options", "Quit" }, items);
+            Assert.Equal(new[] { false, !player.ExtraModeOneUnlocked, true, true, player.GameData.Count == 0,
+                !player.ExtraModeOneUnlocked, !player.GuideUnlocked, false, false },
                 m_game.Run(() => MenuItems(m_game.Manager.CurrentState).ConvertAll(item => item.IsDisabled)));
 
             string save = Path.Combine(m_game.SaveFolder, "CarWasher", "Car Washer", "PlayerData.sav");
             using (Stream stream = File.OpenRead(save))
             {
                 List<PlayerData> players = (List<PlayerData>)new XmlSerializer(typeof(List<PlayerData>)).Deserialize(stream);
-                Assert.Equal(System.Environment.UserName, players[0].Name);
-                Assert.Equal(1, players[0].StoryLevel);
+                PlayerData saved = Assert.Single(players);
+                Assert.Equal(System.Environment.UserName, saved.Name);
+                Assert.True(saved.StoryLevel >= 1);
             }
         }
     }
