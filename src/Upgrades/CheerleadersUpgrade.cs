@@ -13,11 +13,19 @@ namespace CarWasher.Upgrades
         int cheeringDelay;
 
         public CheerleadersUpgrade()
-            :base(UpgradeType.Cheerleaders)
+            :this(UpgradeType.Cheerleaders, new Vector2(490, 440))
+        {
+        }
+
+        /// <summary>
+        /// For a squad that cheers the same way under another upgrade type and place.
+        /// </summary>
+        protected CheerleadersUpgrade(UpgradeType type, Vector2 center)
+            :base(type)
         {
             m_frameDelayMS = 500;
             m_sprite.CurrentFrame = m_anim[0];
-            m_sprite.Center = new Vector2(490, 440);
+            m_sprite.Center = center;
 
             cheeringSound = SoundManager.GetCue("Cheerleaders");
         }
