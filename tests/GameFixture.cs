@@ -28,6 +28,8 @@ namespace CarWasher.Tests
             SaveFolder = Path.Combine(Path.GetTempPath(), "CarWasherTests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", SaveFolder);
             m_thread = new Thread(() => { foreach (Action action in m_work.GetConsumingEnumerable()) action(); });
+            // A teardown that hangs in the window or audio libraries must not keep the test run alive.
+            m_thread.IsBackground = true;
             m_thread.Start();
             Run(() => { Game = new CWGame(); Game.RunOneFrame(); });
         }
@@ -97,9 +99,13 @@ namespace CarWasher.Tests
 
         public void Dispose()
         {
-            Run(() => Game.Dispose());
+            m_work.Add(() =>
+            {
+                try { Game.Dispose(); }
+                catch (Exception e) { Console.Error.WriteLine("Game teardown: " + e.Message); }
+            });
             m_work.CompleteAdding();
-            m_thread.Join();
+            m_thread.Join(TimeSpan.FromSeconds(30));
             Directory.Delete(SaveFolder, true);
         }
     }
