@@ -436,7 +436,7 @@ namespace CarWasher.Ninjas
                 case NinjaType.FrogSummoner:
                     return (int)FrogSummonerNinja.GetSpawnChance(gameLevel);
                 case NinjaType.SnakeSummoner:
-                    return (int)SnakeSummonerNinja.GetSpawnChance(gameLevel);
+                    return (int)SummonerNinja.GetSpawnChance(gameLevel);
                 default:
                     // The projectile-only types have no chance of their own; they come out only
                     // at a level's custom rate.

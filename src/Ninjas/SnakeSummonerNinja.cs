@@ -171,32 +171,5 @@ namespace CarWasher.Ninjas
                     break;
             }
         }
-
-        /// <summary>
-        /// The level argument is ignored; the chance depends on the current game's day: none before
-        /// day 8, rare for days 8 to 14, and uncommon from day 15 on.
-        /// </summary>
-        public static SpawnChance GetSpawnChance(int level)
-        {
-            if (Globals.currentGame != null)
-            {
-                if (Globals.currentGame.Day < 8)
-                {
-                    return SpawnChance.None;
-                }
-                else if (Globals.currentGame.Day < 15)
-                {
-                    return SpawnChance.Rare;
-                }
-                else
-                {
-                    return SpawnChance.Uncommon;
-                }
-            }
-            else
-            {
-                return SpawnChance.None;
-            }
-        }
     }
 }
