@@ -269,7 +269,7 @@ namespace CarWasher
         {
             // Pays only once, and only at Clean or better. worth[0..2] hold the Clean, ReallyClean
             // and SparklingClean pay.
-            if ((int)currentCleanliness >= 5 && !m_hasPayed)
+            if ((int)currentCleanliness >= 5 && currentCleanliness != CarWasher.Cleanliness.Destroyed && !m_hasPayed)
             {
                 State = CarState.Finished;
 

@@ -334,23 +334,39 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Job: Endless Summer goes on through five destroyed cars and ends on the sixth, with its
-        /// score listed for the mode.
+        /// Job: Endless Summer goes on through four destroyed cars and ends on the fifth, with its
+        /// score listed for the mode. A on a wreck pays nothing; the wreck leaves when its wait is
+        /// over.
         /// </summary>
         [Fact]
-        public void EndlessSummerEndsAfterMoreThanFiveDestroyedCars()
+        public void EndlessSummerEndsOnTheFifthDestroyedCar()
         {
             BaseGameplayState game = StartMode(CWState.EndlessSummer);
             // This mode's waxer brings sword ninjas, which would end the game by killing the player.
             m_game.Run(() => Globals.ninjaManager.SpawnNinjas = false);
 
-            for (int destroyed = 1; destroyed <= 6; destroyed++)
+            for (int destroyed = 1; destroyed <= 5; destroyed++)
             {
                 Assert.True(WaitForLeadCar(), "no car reached the wash");
-                m_game.Run(() => Globals.carQueue.LeadCar.DestroyCar());
+                Car wreck = m_game.Run(() => Globals.carQueue.LeadCar);
+                int money = m_game.Run(() => { wreck.DestroyCar(); return Globals.player.Money; });
                 m_game.Press(Buttons.A);
+                Assert.Equal(money, m_game.Run(() => Globals.player.Money));
+                Assert.Equal(CarState.Washing, m_game.Run(() => wreck.State));
+                // The wreck's wait (up to 1.5 x 125 s) is run through on the car alone, so the
+                // day's clock does not close the wash first.
+                m_game.Run(() =>
+                {
+                    TimeSpan total = TimeSpan.Zero;
+                    for (int i = 0; i < 200 && wreck.State == CarState.Washing; i++)
+                    {
+                        total += TimeSpan.FromMilliseconds(SecondStepMS);
+                        wreck.Update(new GameTime(total, TimeSpan.FromMilliseconds(SecondStepMS)));
+                    }
+                });
+                Assert.Equal(CarState.Finished, m_game.Run(() => wreck.State));
                 m_game.Frames(3);
-                if (destroyed < 6)
+                if (destroyed < 5)
                 {
                     Assert.Same(game, m_game.Top);
                     Assert.EndsWith("Cars Destroyed " + destroyed + "/5", m_game.Run(() => GoalsText(game)));
@@ -377,7 +393,6 @@ namespace CarWasher.Tests
             m_game.Run(() => Globals.ninjaManager.SpawnNinjas = false);
             Assert.True(WaitForLeadCar(), "no car reached the wash");
             m_game.Run(() => Globals.carQueue.LeadCar.DestroyCar());
-            m_game.Press(Buttons.A);
             Assert.True(RunUntil(() => m_game.Manager.CurrentState.StateType == CWState.DayEnd, 20000, FastStepMS), "the day did not end");
             m_game.Press(Buttons.A);
             m_game.Run(() =>

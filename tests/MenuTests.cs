@@ -188,7 +188,7 @@ namespace CarWasher.Tests
             SetPlayer(m_game, data => { data.ExtraModeTwoUnlocked = true; data.ExtraModeThreeUnlocked = true; return data; });
             Choose(m_game, "High Scores");
             m_game.Press(Buttons.RightShoulder);
-            Assert.Equal("Race to $10,000", mode());
+            Assert.Equal("Race to $5,000", mode());
             List<Score> race = m_game.Run(() => { List<Score> scores; Data.GetHighScoreData(CWState.Race, out scores); return scores; });
             List<Caption> rows = m_game.Run(() => StoryTests.Read<List<Caption>>(m_game.Manager.CurrentState, "m_text"));
             for (int i = 0; i < 5; i++)

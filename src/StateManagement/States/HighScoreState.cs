@@ -81,7 +81,7 @@ namespace CarWasher.StateManagement.States
 			string gameTypeText = "";
 			if ( m_currentGameType == CWState.Race )
 			{
-				gameTypeText = "Race to $10,000";
+				gameTypeText = "Race to $5,000";
 			}
 			else if ( m_currentGameType == CWState.WeekToRemember )
 			{

@@ -227,11 +227,10 @@ namespace CarWasher.StateManagement.States
         protected override bool IsEndGameCriteriaMet()
         {
             // The base end criteria still apply too, so the player dying also ends this mode.
-            return numCarsDestroyed > 5 || base.IsEndGameCriteriaMet();
+            return numCarsDestroyed >= 5 || base.IsEndGameCriteriaMet();
         }
 
         protected override void SetGoalsText() {
-            // Five is shown as the limit, but the game ends only on the sixth destroyed car.
             m_gui.SetGoalsText("Day " + m_day.ToString()  + "   Cars Destroyed " + numCarsDestroyed.ToString() + "/" + (5).ToString());
         }
     }
