@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
-using CarWasher.Menus;
 using CarWasher.Ninjas;
 using CarWasher.StateManagement;
 using CarWasher.StateManagement.States;
@@ -60,37 +58,12 @@ namespace CarWasher.Tests
         }
 
         #region Helpers
-        static Menu MenuOf(GameState state)
-        {
-            return (Menu)typeof(BaseMenuState).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(state);
-        }
-
-        static object Field(object target, Type type, string name)
-        {
-            return type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
-        }
-
         /// <summary>
         /// The text of the goals bar the running game shows.
         /// </summary>
         static string GoalsText(BaseGameplayState state)
         {
-            object gui = Field(state, typeof(BaseGameplayState), "m_gui");
-            return (string)Field(gui, gui.GetType(), "m_goalsText");
-        }
-
-        /// <summary>
-        /// Moves the top menu's selection down to the item with this text and activates it.
-        /// </summary>
-        void Choose(string itemText)
-        {
-            int count = m_game.Run(() => MenuOf(m_game.Manager.CurrentState).Items.Count);
-            for (int i = 0; i < count && m_game.Run(() => MenuOf(m_game.Manager.CurrentState).SelectedItem.ItemText) != itemText; i++)
-            {
-                m_game.Press(Buttons.DPadDown);
-            }
-            Assert.Equal(itemText, m_game.Run(() => MenuOf(m_game.Manager.CurrentState).SelectedItem.ItemText));
-            m_game.Press(Buttons.A);
+            return StoryTests.Read<string>(StoryTests.Read<object>(state, "m_gui"), "m_goalsText");
         }
 
         /// <summary>
@@ -163,12 +136,12 @@ namespace CarWasher.Tests
             UnlockExtraModes();
             Assert.Equal("Extra Modes", m_game.Run(() => StartTests.MenuItems(m_game.Manager.CurrentState)[1].ItemText));
 
-            Choose("Extra Modes");
+            MenuTests.Choose(m_game, "Extra Modes");
             Assert.Equal(CWState.NewGame, m_game.Top.StateType);
-            Choose("A Week To Remember");
+            MenuTests.Choose(m_game, "A Week To Remember");
 
             Assert.Equal(CWState.LargeMessageBox, m_game.Top.StateType);
-            Assert.Equal("A Week To Remember", m_game.Run(() => (string)Field(m_game.Manager.CurrentState, typeof(LargeMessageBoxState), "titleText")));
+            Assert.Equal("A Week To Remember", m_game.Run(() => StoryTests.Read<string>(m_game.Manager.CurrentState, "titleText")));
             m_game.Press(Buttons.A);
 
             GameState game = m_game.Top;
@@ -326,10 +299,10 @@ namespace CarWasher.Tests
             List<Score> scores = m_game.Run(() => { List<Score> table; Data.GetHighScoreData(CWState.Race, out table); return table; });
             Assert.Contains(scores, score => score.Money == 5000 && score.Day == 1 && score.PlayerName == Environment.UserName);
 
-            Choose("High Scores");
+            MenuTests.Choose(m_game, "High Scores");
             Assert.Equal(CWState.HighScore, m_game.Top.StateType);
             m_game.Press(Buttons.DPadRight);
-            List<string> shown = m_game.Run(() => ((List<GUI.Caption>)Field(m_game.Manager.CurrentState, typeof(HighScoreState), "m_text")).ConvertAll(caption => caption.Text));
+            List<string> shown = m_game.Run(() => StoryTests.Read<List<GUI.Caption>>(m_game.Manager.CurrentState, "m_text").ConvertAll(caption => caption.Text));
             Assert.Contains("5000", shown);
         }
 
@@ -405,7 +378,7 @@ namespace CarWasher.Tests
 
             m_game.Press(Buttons.Start);
             Assert.Equal(CWState.MainMenu, m_game.Top.StateType);
-            Choose("Save Game");
+            MenuTests.Choose(m_game, "Save Game");
             Assert.Equal(CWState.SaveGame, m_game.Top.StateType);
 
             GameData saved = m_game.Run(() => Data.CurrentPlayer.GameData.Last());
@@ -427,9 +400,9 @@ namespace CarWasher.Tests
             // Another game in between resets the player, tools and upgrades.
             StartMode(CWState.WeekToRemember);
             m_game.Press(Buttons.Start);
-            Choose("Load Game");
+            MenuTests.Choose(m_game, "Load Game");
             Assert.Equal(CWState.LoadGame, m_game.Top.StateType);
-            Choose(LoadGameState.GetSaveName(saved));
+            MenuTests.Choose(m_game, LoadGameState.GetSaveName(saved));
 
             BaseGameplayState loaded = (BaseGameplayState)m_game.Top;
             Assert.Equal(CWState.EndlessSummer, loaded.StateType);
@@ -459,20 +432,20 @@ namespace CarWasher.Tests
             m_game.Frames(120);
             Assert.Equal(time, game.TimeOfDay);
             Assert.False(m_game.Run(() => StartTests.MenuItems(m_game.Manager.CurrentState).Single(item => item.ItemText == "Resume Game").IsDisabled));
-            Choose("Resume Game");
+            MenuTests.Choose(m_game, "Resume Game");
             Assert.Same(game, m_game.Top);
             Assert.True(game.TimeOfDay > time);
 
             m_game.Press(Buttons.Back);
             Assert.Equal(CWState.MainMenu, m_game.Top.StateType);
-            Choose("Resume Game");
+            MenuTests.Choose(m_game, "Resume Game");
             Assert.Same(game, m_game.Top);
 
             m_game.Run(() => m_game.Manager.PushState(CWState.DayEnd));
             m_game.Press(Buttons.DPadUp);
             m_game.Press(Buttons.A);
             Assert.Equal(CWState.MainMenu, m_game.Top.StateType);
-            Choose("Resume Game");
+            MenuTests.Choose(m_game, "Resume Game");
             Assert.Same(game, m_game.Top);
             Assert.Equal(1, game.Day);
         }

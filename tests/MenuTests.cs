@@ -35,12 +35,13 @@ namespace CarWasher.Tests
         /// <summary>
         /// Moves down a menu to the named item and activates it with A.
         /// </summary>
-        static void Choose(GameFixture game, string item)
+        internal static void Choose(GameFixture game, string item)
         {
             for (int i = 0; i < 10 && game.Run(() => StoryTests.Read<Menu>(game.Manager.CurrentState, "menu").SelectedItem.ItemText) != item; i++)
             {
                 game.Press(Buttons.DPadDown);
             }
+            Assert.Equal(item, game.Run(() => StoryTests.Read<Menu>(game.Manager.CurrentState, "menu").SelectedItem.ItemText));
             game.Press(Buttons.A);
         }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework.Input;
 using CarWasher.Menus;
@@ -22,8 +21,7 @@ namespace CarWasher.Tests
 
         internal static List<MenuItem> MenuItems(GameState state)
         {
-            object menu = typeof(BaseMenuState).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(state);
-            return ((Menu)menu).Items;
+            return StoryTests.Read<Menu>(state, "menu").Items;
         }
 
         /// <summary>
