@@ -333,10 +333,13 @@ namespace CarWasher
                 return;
 
             // Ping-pongs the sequence, for example 0,1,2,1,0. It turns at numAnimFrames or at an
-            // empty rectangle, meaning a frame the data did not supply. m_currentFrameIndex still
-            // holds the previous frame, so ±1 is the slot being stepped to.
+            // empty rectangle, meaning a frame the data did not supply. m_currentFrameIndex is first
+            // set to the current frame of this facing and band, so ±1 is the slot being stepped to.
             if (isMoving && Vector2.Distance(m_lastPosition, m_sprite.Position) > 1)
             {
+                m_currentFrameIndex = (int)(this.direction) * m_numCleanliness * m_numAnimFrames + ((int)currentCleanliness *
+                    m_numAnimFrames) + m_animSequence;
+
                 if (sequenceForward)
                 {
                     m_animSequence++;
@@ -459,8 +462,11 @@ namespace CarWasher
             {
                 angle = (3 * Math.PI / 2);
             }
-            // Skews every angle by the same small offset before bucketing.
+            // Skews every angle by the same small offset before bucketing; angles that end up near
+            // two pi wrap round to the east bucket near zero.
             angle += offAngle;
+            if (angle > (2 * Math.PI) - eigth)
+                angle -= 2 * Math.PI;
 
             //north
             if ((north - eigth) < angle && angle < (north + eigth))

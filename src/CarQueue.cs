@@ -535,8 +535,8 @@ namespace CarWasher
 
                             // Makes running percentages; integer truncation can leave the last
                             // total below 100. With weights 1,1,1 the totals are 33, 66, 99, so a
-                            // roll of 99 still hits the last, but a roll above the final total
-                            // falls back to carTypes[0].
+                            // roll of 99 still hits the last, and a roll above the final total
+                            // takes the last usable car too.
                             totalSpawnChances[0] = (int)((totalSpawnChances[0] / total) * 100);
                             for (int i = 1; i < totalSpawnChances.Count; i++)
                                 totalSpawnChances[i] = (int)((totalSpawnChances[i] / total) * 100) + totalSpawnChances[i - 1];
@@ -544,7 +544,7 @@ namespace CarWasher
                             int randomNum = RandomNumbers.Rand.Next(100);
                             for (int i = 0; i < totalSpawnChances.Count; i++)
                             {
-                                if (randomNum <= totalSpawnChances[i])
+                                if (randomNum <= totalSpawnChances[i] || i == totalSpawnChances.Count - 1)
                                 {
                                     theCar = usableCars[i];
                                     break;

@@ -84,7 +84,7 @@ namespace CarWasher
         #endregion
         #region Calendar Data Members
         private static bool isCalendarDataInitialized = false;
-        private static string calendarFileName = "Content\\\\XML\\CalendarItems.xml";
+        private static string calendarFileName = "Content\\XML\\CalendarItems.xml";
         #endregion
 
         #region Player Positions
@@ -363,10 +363,10 @@ namespace CarWasher
 
                 
             }
-            // Reached when there is no connected device or no saved file. isScoreDataInitialized
-            // stays false here, so the next access repeats the load attempt. Any scores added
-            // meanwhile are replaced by a fresh empty list at that point.
+            // Reached when there is no connected device or no saved file: the list starts empty and
+            // counts as loaded, so scores added meanwhile are kept.
             highScoreData = new List<HighScoreData>();
+            isScoreDataInitialized = true;
         }
 
         public static void GetHighScoreData(StateManagement.CWState gameType, out List<Score> highScores)

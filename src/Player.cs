@@ -244,9 +244,10 @@ namespace CarWasher
         /// </summary>
         public void Reset()
         {
-            // MoveTo still uses whatever tool is current and does nothing while canMove is false,
-            // so a stunned or dead player is not moved here. The position is set again once the
-            // tool is swapped below.
+            // MoveTo does nothing while canMove is false, so movement is allowed first: a stunned or
+            // dead player is moved back too. The tool's position is set again once the tool is
+            // swapped below.
+            canMove = true;
             MoveTo(Data.EastPlayerPosition);
             facing = Direction.West;
             // SetTool is a no-op when the current tool is Death, Stunned, Glued or Hidden; the
@@ -255,7 +256,6 @@ namespace CarWasher
             SetTool(ToolType.Sprayer);
             m_hasDeathPlayed = false;
             m_isAlive = true;
-            canMove = true;
             canTurn = true;
             m_money = 0;
             m_moneyEarned = 0;

@@ -248,13 +248,10 @@ namespace CarWasher
 			#region Animation
 			// Determine if the sprite is ready to animate
 			elapsed += gameTime.ElapsedGameTime.Milliseconds;
-            // This permanently changes a shared frame from 100 ms to 200 ms the first time it is
-            // shown.
-            if (currentFrame.FrameTimeMS == 100)
-            {
-                currentFrame.FrameTimeMS = 200;
-            }
-			if (elapsed >= currentFrame.FrameTimeMS)
+            // A frame left at the default 100 ms is shown for 200 ms; the shared frame itself is
+            // not changed.
+            int frameTimeMS = currentFrame.FrameTimeMS == 100 ? 200 : currentFrame.FrameTimeMS;
+			if (elapsed >= frameTimeMS)
 			{
 				// Animate the tools!
 				elapsed = 0.0F;
@@ -275,10 +272,10 @@ namespace CarWasher
 							if (currentFrame.Order == spriteFrames.Count / 4)
 							{
 								order = (spriteFrames.Count / 4) - 1;
-								// The clamps to 1 mean that after turning around, the sequence
-								// jumps straight back to frame 1. With three per facing, it runs
-								// 1, 2, 3, 1, 2, 3.
-								if (order > 1) order = 1;
+								// The clamps keep the order at 1 or more, so after turning
+								// around the sequence steps back. With three per facing, it runs
+								// 1, 2, 3, 2, 1, 2, 3.
+								if (order < 1) order = 1;
 								sequenceForward = false;
 							}
 							else
@@ -298,7 +295,7 @@ namespace CarWasher
 							else
 							{
 								order = currentFrame.Order - 1;
-								if (order > 1) order = 1;
+								if (order < 1) order = 1;
 							}
 						}
 
@@ -327,7 +324,7 @@ namespace CarWasher
 								if (currentWashingFrame.Order == washingSpriteFrames.Count / 4)
 								{
 									order = (washingSpriteFrames.Count / 4) - 1;
-									if (order > 1) order = 1;
+									if (order < 1) order = 1;
 									washingSequenceForward = false;
 								}
 								else
@@ -347,7 +344,7 @@ namespace CarWasher
 								else
 								{
 									order = currentWashingFrame.Order - 1;
-									if (order > 1) order = 1;
+									if (order < 1) order = 1;
 								}
 							}
 
@@ -405,7 +402,8 @@ namespace CarWasher
             // Check to see if it has a washing sprite
             if (hasWashingSprite)
             {
-                // When a washing sprite exists, nothing is drawn unless the state is Washing.
+                // When a washing sprite exists, it is drawn only in the Washing state; the plain
+                // sprite is drawn in every state.
                 if (state == ToolState.Washing)
                 {
                     // Check the tool z-level
@@ -419,6 +417,10 @@ namespace CarWasher
                         sprite.Draw(spriteBatch, effect);
                         washingSprite.Draw(spriteBatch, effect);
                     }
+                }
+                else
+                {
+                    sprite.Draw(spriteBatch, effect);
                 }
             }
             else

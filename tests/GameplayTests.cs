@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -227,7 +228,7 @@ namespace CarWasher.Tests
 
         /// <summary>
         /// Job: Go Shopping opens the store, which sells a tool level and an upgrade for money;
-        /// both are there when play goes on.
+        /// both are there when play goes on, and the sprinkler bought sprays the waiting car.
         /// </summary>
         [Fact]
         public void TheStoreSellsAToolLevelAndAnUpgrade()
@@ -274,11 +275,19 @@ namespace CarWasher.Tests
             Assert.Equal(30, m_game.Run(() => Globals.player.CurrentTool.Power));
             Assert.True(m_game.Run(() => Globals.upgradeManager.HasUpgrade(UpgradeType.Sprinkler)));
             Assert.Equal(750, m_game.Run(() => Globals.player.Money));
+
+            // The sprinkler sprays the dirty car waiting behind the one in the wash.
+            m_game.Run(() => Globals.ninjaManager.SpawnNinjas = false);
+            Assert.True(RunUntil(() => Globals.carQueue.GetCarInQueue(1) != null && !Globals.carQueue.GetCarInQueue(1).IsMoving, 20000), "no car waited behind the wash");
+            Car waiting = m_game.Run(() => Globals.carQueue.GetCarInQueue(1));
+            m_game.Run(() => waiting.ModifyCleanliness(500 - waiting.CleanlinessValue));
+            m_game.Frames(120);
+            Assert.InRange(m_game.Run(() => waiting.CleanlinessValue), 470f, 490f);
         }
 
         /// <summary>
         /// Job: Race To $5,000 ends when the money reaches $5,000, back to the main menu, and its
-        /// score is listed under High Scores.
+        /// score is listed under High Scores (kept in memory with no storage device).
         /// </summary>
         [Fact]
         public void RaceEndsAtFiveThousandAndItsScoreIsListedUnderHighScores()
@@ -298,6 +307,25 @@ namespace CarWasher.Tests
             Assert.Null(m_game.Run(() => Globals.currentGame));
             List<Score> scores = m_game.Run(() => { List<Score> table; Data.GetHighScoreData(CWState.Race, out table); return table; });
             Assert.Contains(scores, score => score.Money == 5000 && score.Day == 1 && score.PlayerName == Environment.UserName);
+
+            // With no storage device the table lives in memory, and a new score stays listed.
+            m_game.Run(() =>
+            {
+                FieldInfo device = typeof(Data).GetField("storageDevice", BindingFlags.NonPublic | BindingFlags.Static);
+                FieldInfo loaded = typeof(Data).GetField("isScoreDataInitialized", BindingFlags.NonPublic | BindingFlags.Static);
+                object drive = device.GetValue(null);
+                device.SetValue(null, null);
+                loaded.SetValue(null, false);
+                Score score = new Score();
+                score.GameType = CWState.Race;
+                score.Money = 6000;
+                Data.SaveNewHighScore(score);
+                List<Score> table;
+                Data.GetHighScoreData(CWState.Race, out table);
+                device.SetValue(null, drive);
+                loaded.SetValue(null, false);
+                Assert.Contains(score, table);
+            });
 
             MenuTests.Choose(m_game, "High Scores");
             Assert.Equal(CWState.HighScore, m_game.Top.StateType);
@@ -595,6 +623,43 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
+        /// Rules under the ninjas: a squad of trained pigeons flies over the wash, circles once,
+        /// comes back to attack and flies off.
+        /// </summary>
+        [Fact]
+        public void TrainedPigeonsCircleOnceThenAttackAndFlyOff()
+        {
+            m_game.Run(() =>
+            {
+                Globals.carQueue.EmptyQueue();
+                TrainedPigeonSquad squad = new TrainedPigeonSquad();
+                TimeSpan total = TimeSpan.Zero;
+                for (int i = 0; i < 60 * 30 && squad.Action != NinjaAction.Done; i++)
+                {
+                    total += TimeSpan.FromMilliseconds(1000.0 / 60.0);
+                    squad.Update(new GameTime(total, TimeSpan.FromMilliseconds(1000.0 / 60.0)));
+                }
+                Assert.Equal(NinjaAction.Done, squad.Action);
+            });
+        }
+
+        /// <summary>
+        /// Rules under the cars: a car turns to face the way it drives, east too when the road
+        /// climbs a little.
+        /// </summary>
+        [Fact]
+        public void ACarDrivingEastAndSlightlyUpFacesEast()
+        {
+            m_game.Run(() =>
+            {
+                Car car = new Car("Basic", 450);
+                car.SetLocation(Waypoints.SpawnPointWest);
+                car.MoveTo(new Queue<Vector2>(new[] { Waypoints.SpawnPointWest + new Vector2(200, -20) }), 2);
+                Assert.Equal(Direction.East, car.Direction);
+            });
+        }
+
+        /// <summary>
         /// Rules under the pay: a car pays only once it is Clean or better, by its cleanliness,
         /// only once, and half after it has waited too long.
         /// </summary>
@@ -645,7 +710,8 @@ namespace CarWasher.Tests
 
         /// <summary>
         /// Rules under the mode ends: A Week To Remember ends when its seventh day is over (no
-        /// day-end screen), with its score; Race To $5,000 also ends on the player's death.
+        /// day-end screen), with its score; Race To $5,000 also ends on the player's death, and a
+        /// reset brings the player back.
         /// </summary>
         [Fact]
         public void AWeekEndsAfterTheSeventhDayAndTheRaceEndsOnDeath()
@@ -669,10 +735,19 @@ namespace CarWasher.Tests
             Assert.Contains(scores, score => score.Day == 7 && score.Money == 123);
 
             game = StartMode(CWState.Race);
-            m_game.Run(() => Globals.player.Kill());
+            m_game.Run(() =>
+            {
+                Globals.player.MoveTo(Data.WestPlayerPosition);
+                Globals.player.Kill();
+            });
             Assert.True(RunUntil(() => m_game.Manager.CurrentState.StateType != CWState.Race, 600), "the race did not end on death");
             Assert.Equal(CWState.MainMenu, m_game.Top.StateType);
             Assert.True(game.HasCompletedLevel);
+
+            // A reset brings the dead player back to the east station.
+            m_game.Run(() => Globals.player.Reset());
+            Assert.Equal(Data.EastPlayerPosition, m_game.Run(() => Globals.player.Position));
+            Assert.True(m_game.Run(() => Globals.player.CanMove));
         }
         #endregion
     }

@@ -142,7 +142,7 @@ namespace CarWasher.Ninjas
             m_lastPosition = m_sprite.Position;
             // The 5-pixel tolerance stops overshoot from jittering back and forth; once inside it,
             // the action becomes Done.
-            if (Vector2.Distance(m_endPosition, m_sprite.Position) > 5)
+            if (Vector2.Distance(m_endPosition, m_sprite.Center) > 5)
             {
                 m_sprite.Position += m_moveDirection * m_moveSpeed;
             }

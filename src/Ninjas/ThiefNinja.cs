@@ -318,6 +318,7 @@ namespace CarWasher.Ninjas
                 // Resetting here keeps the demo looping instead of ending at Done.
                 SetAnimation(Direction.North, NinjaAction.Prepare);
                 numAttempts = 0;
+                exiting = false;
             }
         }
 

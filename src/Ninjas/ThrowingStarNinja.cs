@@ -41,12 +41,11 @@ namespace CarWasher.Ninjas
 			// throw star
 			if ( Action == NinjaAction.Attack )
 			{
-				// Holds on the first frame between throws; m_frameTimeMS is reset so the frame
-				// cannot advance. Milliseconds are added against a 0.5 limit, so any frame with at
-				// least 1 ms elapsed ends the hold.
+				// Holds on the first frame for half a second between throws; m_frameTimeMS is
+				// reset so the frame cannot advance.
 				if ( m_animSequence == 0 && throwDelay <= 0.5 )
 				{
-					throwDelay += gameTime.ElapsedGameTime.Milliseconds;
+					throwDelay += gameTime.ElapsedGameTime.TotalSeconds;
 					m_frameTimeMS = 0;
 				}
 				else if ( m_animSequence == 2 && !m_hasThrown )
@@ -79,7 +78,7 @@ namespace CarWasher.Ninjas
 			{
 				if ( m_animSequence == 0 && throwDelay <= 0.5 )
 				{
-					throwDelay += gameTime.ElapsedGameTime.Milliseconds;
+					throwDelay += gameTime.ElapsedGameTime.TotalSeconds;
 					m_frameTimeMS = 0;
 				}
 				else if ( m_animSequence == 2 && !m_hasThrown )

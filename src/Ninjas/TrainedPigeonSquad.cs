@@ -256,7 +256,8 @@ namespace CarWasher.Ninjas
 				}
 				else if ( movementState == PigeonMovementState.Circle )
 				{
-					this.SetAnimation( Direction.West, NinjaAction.Appear );
+					// One westward move cycle; NextAnimation sends the squad out when it ends.
+					this.SetAnimation( Direction.West, NinjaAction.Move );
 					moveDirection = Vector2.Zero;
 				}
 				else if ( movementState == PigeonMovementState.Exit )

@@ -115,12 +115,14 @@ namespace CarWasher.Projectiles
 
             m_currentAnimType = at;
             m_animSequence = 0;
+            m_frameTimeMS = 0;
 
             List<AnimationFrame> setAnim;
 
             if (AnimFrames.TryGetValue(m_currentAnimType, out setAnim))
             {
                 m_currentAnim = setAnim;
+                m_sprite.CurrentFrame = setAnim[0].Frame;
             }
             else
                 m_currentAnim = null;

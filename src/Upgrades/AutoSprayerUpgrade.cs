@@ -28,7 +28,6 @@ namespace CarWasher.Upgrades
             m_frameDelayMS = 500;
             m_sprite.CurrentFrame = m_anim[0];
             m_sprite.Center = new Vector2(517, 165);
-            sprayerSound = SoundManager.GetCue("HoseRunning");
         }
         #endregion
 
@@ -44,22 +43,19 @@ namespace CarWasher.Upgrades
                 currentCar = Globals.carQueue.GetCarInQueue(2);
             }
 
-            if (currentCar != null && currentCar.IsIdling)
+            if (currentCar != null && currentCar.IsIdling && currentCar.CleanlinessValue >= 400)
             {
-                if (currentCar.CleanlinessValue >= 400)
+                Rectangle carRect = currentCar.Sprite.Bounds;
+
+                if (carRect.Intersects(m_sprite.Bounds))
                 {
-                    Rectangle carRect = currentCar.Sprite.Bounds;
+                    currentCar.ModifyCleanliness(-20 * (float)gameTime.ElapsedGameTime.TotalSeconds);
+                }
 
-                    if (carRect.Intersects(m_sprite.Bounds))
-                    {
-                        currentCar.ModifyCleanliness(-20 * (float)gameTime.ElapsedGameTime.TotalSeconds);
-                    }
-
-                    if (sprayerSound == null)
-                    {
-                        sprayerSound = SoundManager.GetCue("HoseRunning");
-                        sprayerSound.Play();
-                    }
+                if (sprayerSound == null)
+                {
+                    sprayerSound = SoundManager.GetCue("HoseRunning");
+                    sprayerSound.Play();
                 }
             }
             else

@@ -169,6 +169,8 @@ namespace CarWasher.Upgrades
 				faceRight = false;
 				m_animSequence = 0;
 			}
+			m_sprite.CurrentFrame = m_anim[m_animSequence];
+			m_frameTimeMS = 0;
 
 			SoundManager.PlayCue("Pirate - Yar!");
 		}

@@ -45,7 +45,9 @@ namespace CarWasher.Upgrades
             {
                 if (currentCar.IsIdling && currentCar.CleanlinessValue >= 400 && currentCarCleanAmount < 100)
                 {
-                    if (currentCar.Sprite.Bounds.Intersects(sprinklerAnimRect))
+                    Rectangle sprayRect = new Rectangle((int)(m_sprite.Position.X + sprinklerAnimOffset.X), (int)(m_sprite.Position.Y + sprinklerAnimOffset.Y),
+                        sprinklerAnimRect.Width, sprinklerAnimRect.Height);
+                    if (currentCar.Sprite.Bounds.Intersects(sprayRect))
                     {
                         currentCar.ModifyCleanliness(-10 * (float)gameTime.ElapsedGameTime.TotalSeconds);
                         currentCarCleanAmount += 10 * (float)gameTime.ElapsedGameTime.TotalSeconds;
