@@ -84,7 +84,48 @@ namespace CarWasher.Tests
             StartTests.ToMainMenu(game);
             game.Run(() => Data.CurrentPlayer = change(Data.CurrentPlayer));
         }
+
+        /// <summary>
+        /// A screen that counts its draws.
+        /// </summary>
+        class CountedState : GameState
+        {
+            public int Draws;
+
+            public CountedState(Game game)
+                : base(game, CWState.Quit, true, true)
+            {
+            }
+
+            public override void Draw(GameTime gameTime)
+            {
+                Draws++;
+            }
+        }
         #endregion
+
+        /// <summary>
+        /// Rules under the screens: of several screens that hide those below them, the topmost
+        /// decides, and the screens under it are not drawn.
+        /// </summary>
+        [Fact]
+        public void OnlyTheTopmostScreenThatHidesThoseBelowIsDrawnOver()
+        {
+            StartTests.ToMainMenu(m_game);
+            CountedState lower = null;
+            CountedState upper = null;
+            m_game.Run(() =>
+            {
+                lower = new CountedState(m_game.Game);
+                upper = new CountedState(m_game.Game);
+                m_game.Manager.PushState(lower);
+                m_game.Manager.PushState(upper);
+            });
+            m_game.Frames(1);
+            m_game.Run(() => m_game.Manager.ClearStates(CWState.MainMenu));
+            Assert.Equal(1, upper.Draws);
+            Assert.Equal(0, lower.Draws);
+        }
 
         /// <summary>
         /// Sign-in (issue 2): signing in again, with the profile list read back from disk as the

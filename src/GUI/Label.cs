@@ -69,10 +69,13 @@ namespace CarWasher.GUI
                 Vector2 offset = new Vector2(0, 0);
                 Vector2 strSize = m_font.MeasureString(Text);
 
-                // The text is centred in the background frame, so drawing text needs a background
-                // even when Background is optional for the images.
-                offset.X = (float)(m_background.Frame.Width - strSize.X) / 2.0f;
-                offset.Y = (float)(m_background.Frame.Height - strSize.Y) / 2.0f;
+                // The text is centred in the background frame; with no background it starts at the
+                // label's position.
+                if (m_background != null)
+                {
+                    offset.X = (float)(m_background.Frame.Width - strSize.X) / 2.0f;
+                    offset.Y = (float)(m_background.Frame.Height - strSize.Y) / 2.0f;
+                }
 
                 spriteBatch.DrawString(m_font, Text, Position + offset, Color.Black);
             }

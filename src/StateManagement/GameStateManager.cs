@@ -118,13 +118,14 @@ namespace CarWasher.StateManagement
             // First call all of our draw functions to the gameScreenTarget which is sized @800*600, the
             // proper game resolution
             int startDraw = 0;
-            // Scanning downward leaves startDraw at the lowest BlockDraw state. Drawing then
-            // starts there, so only that state and the ones above it are drawn.
+            // Scanning downward stops at the topmost BlockDraw state. Drawing then starts there,
+            // so only that state and the ones above it are drawn.
             for (int i = m_stateStack.Count - 1; i >= 0; --i)
             {
                 if (m_stateStack[i].BlockDraw)
                 {
                     startDraw = i;
+                    break;
                 }
             }
 

@@ -115,6 +115,7 @@ namespace CarWasher.StateManagement.States
 
             // The strip needs at least one panel, since Last throws on an empty list.
             totalTime = panels.Last().EndTime;
+            timer = 0;
         }
 
         /// <summary>

@@ -274,9 +274,12 @@ namespace CarWasher.StateManagement.States
             // Clears cars left from a previous visit before the credits replay.
             m_carQueue.EmptyQueue();
 
-            // Resets the scroll so re-entering starts from the bottom; the logo position, fade
-            // flag, timer and alpha are not reset here.
+            // Resets the scroll, the logo and the fade so re-entering starts from the bottom.
             m_y = Data.ScreenHeight + 50;
+            logoPosition.Y = 2380;
+            fadeOut = false;
+            fadeOutTimer = 0;
+            overlayAlpha = 0.0f;
         }
 
         public override void Exit()

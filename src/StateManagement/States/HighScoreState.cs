@@ -150,8 +150,8 @@ namespace CarWasher.StateManagement.States
 		}
 
 		/// <summary>
-		/// Cycle order is WeekToRemember, Race, EndlessSummer. From WeekToRemember with Race locked
-		/// the mode stays put, so EndlessSummer is never reached forward without Race unlocked.
+		/// Cycle order is WeekToRemember, Race, EndlessSummer, skipping locked modes; with neither
+		/// extra mode unlocked it stays on WeekToRemember.
 		/// </summary>
 		public void NextGameType()
 		{
@@ -159,6 +159,8 @@ namespace CarWasher.StateManagement.States
 			{
 				if ( Data.CurrentPlayer.ExtraModeTwoUnlocked )
 					m_currentGameType = CWState.Race;
+				else if ( Data.CurrentPlayer.ExtraModeThreeUnlocked )
+					m_currentGameType = CWState.EndlessSummer;
 			}
 			else if ( m_currentGameType == CWState.Race )
 			{
@@ -196,6 +198,8 @@ namespace CarWasher.StateManagement.States
 			{
 				if ( Data.CurrentPlayer.ExtraModeTwoUnlocked )
 					m_currentGameType = CWState.Race;
+				else
+					m_currentGameType = CWState.WeekToRemember;
 			}
 
 			UpdateScores();

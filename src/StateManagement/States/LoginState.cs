@@ -15,6 +15,8 @@ namespace CarWasher.StateManagement.States
     /// </summary>
     public class LoginState : BaseMenuState
     {
+        bool m_signInShown;
+
         public LoginState( CWGame game )
             : base( game, CWState.Login, "Welcome!", Globals.fontManager.GetFont(FontFace.Porkys, 18), true, true )
         {
@@ -50,11 +52,12 @@ namespace CarWasher.StateManagement.States
             //Hook into the xbox live if available to steal names when making XBOX profiles
             if( Gamer.SignedInGamers[PlayerIndex.One] == null )
             {
-                // The sign-in guide is shown only when it is not already open, so it is not
-                // reopened on every frame while the player is choosing.
-                if( !Guide.IsVisible )
+                // The sign-in guide is shown once, when it is not already open; a player who closes
+                // it without signing in chooses from the profile menu.
+                if( !Guide.IsVisible && !m_signInShown )
                 {
                     Guide.ShowSignIn( 2, false );
+                    m_signInShown = true;
                 }
             }
             else

@@ -203,8 +203,8 @@ namespace CarWasher.StateManagement.States
                         {
                             numCarsDestroyed++;
                         }
-                        // Setting carCounted before LeadCar changes may let a destroyed car count
-                        // again on later frames while it is still exiting.
+                        // An exiting car is no longer LeadCar (only a Washing car is), so once
+                        // counted it is replaced on the next frame and counts once.
                         carCounted = true;
                     }
                 }
@@ -295,9 +295,9 @@ namespace CarWasher.StateManagement.States
             Globals.upgradeManager.Clear();
             Globals.carQueue.EmptyQueue();
             Globals.carQueue.CarLimit = 8;
-            // A handler is added on each new game, so several new games in one session add it more
-            // than once.
-            Globals.collisionManager.CollisionEvent += new EventHandler(CollisionEventRaised);
+            // The handler is set, not added, on each new game, so it replaces the one of an earlier
+            // game or tutorial instead of firing beside it.
+            Globals.collisionManager.CollisionEvent = new EventHandler(CollisionEventRaised);
 
             m_nightOverlay.Alpha = 0.0f;
             m_isPaused = false;
@@ -386,8 +386,6 @@ namespace CarWasher.StateManagement.States
 
                 //Update the player
                 Globals.player.Update(gameTime);
-                // The upgrade manager updates twice per frame, before and after the player.
-                Globals.upgradeManager.Update(gameTime);
                 
                 //Test for collisions
                 Globals.collisionManager.TestForCollisions();

@@ -549,7 +549,7 @@ namespace CarWasher.StateManagement.States
             {
                 setButton(0, ButtonType.UpgradeWaxer);
                 setButton(1, ButtonType.Sign);
-                setButton(2, ButtonType.SoldOut);
+                setButton(2, ButtonType.CarwashUpgrade);
             }
         }
 

@@ -55,9 +55,9 @@ namespace CarWasher.StateManagement.States
 				carCounted = false;
 			}
 
-			// The Exiting state can last several frames, but the counter goes up on each of them
-			// until the lead car changes. A car counts only if it paid and reached at least
-			// ReallyClean.
+			// An exiting car is no longer LeadCar (only a Washing car is), so once counted it is
+			// replaced on the next frame and counts once. A car counts only if it paid and reached
+			// at least ReallyClean.
 			if ( currentCar != null && currentCar.State == CarState.Exiting )
 			{
 				if ( currentCar.Cleanliness >= Cleanliness.ReallyClean && currentCar.HasPayed )

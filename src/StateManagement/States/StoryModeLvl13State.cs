@@ -47,8 +47,8 @@ namespace CarWasher.StateManagement.States
                 currentCar = Globals.carQueue.LeadCar;
                 carCounted = false;
             }
-            // While the car is exiting this runs on every frame, so one car could be counted more
-            // than once until the lead car changes.
+            // An exiting car is no longer LeadCar (only a Washing car is), so once counted it is
+            // replaced on the next frame and counts once.
             if (currentCar != null && currentCar.State == CarState.Exiting)
             {
                 // Only sparkling-clean cars that have paid count as waxed.

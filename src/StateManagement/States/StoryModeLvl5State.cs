@@ -53,8 +53,8 @@ namespace CarWasher.StateManagement.States
 			
 			if ( currentCar != null && currentCar.State == CarState.Exiting )
 			{
-				// Unlike level 10, this needs exactly ReallyClean. A car counts each frame it is
-				// Exiting until the lead car changes.
+				// Unlike level 10, this needs exactly ReallyClean. The car counts once: it is
+				// replaced on the next frame, as an exiting car is no longer LeadCar.
 				if ( currentCar.Cleanliness == Cleanliness.ReallyClean && currentCar.HasPayed )
 					carsPolished++;
 				

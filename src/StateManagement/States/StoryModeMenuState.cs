@@ -422,8 +422,11 @@ namespace CarWasher.StateManagement.States
 			{
 				currentMonth--;
 				maxIndex = FindMonthMaxSelectableButtonIndex( currentMonth );
-				// Slot 2 on any month before September is Next (Back is 0, Previous is 1).
+				// Slot 2 on any month before September is Next (Back is 0, Previous is 1); June has
+				// no Previous button, so there Next is slot 1.
 				currntSelectedButton = 2;
+				if ( currentMonth == 0 )
+					currntSelectedButton = 1;
 			}
 		}
 
