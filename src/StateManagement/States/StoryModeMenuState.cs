@@ -408,10 +408,6 @@ namespace CarWasher.StateManagement.States
 				if ( calendarItems[ currentMonth ][ 0 ].LevelDisplayable > storyLevel )
 				{
 					PreviousMonthActivated( sender, args );
-
-					// Coming back into June, slot 1 is Next, because June has no Previous button.
-					if ( currentMonth == 0 )
-						currntSelectedButton = 1;
 				}
 			}
 		}
