@@ -439,18 +439,18 @@ namespace CarWasher
             //quad1
             if (stepX > 0 && stepY >= 0)
             {
-                angle = Math.Atan((double)(stepY / stepX));
+                angle = Math.Atan(stepY / stepX);
             }
             //quad4
 
             else if (stepX > 0 && stepY < 0)
             {
-                angle = (2 * Math.PI) + Math.Atan((double)(stepY / stepX));
+                angle = (2 * Math.PI) + Math.Atan(stepY / stepX);
             }
             //quad2quad3
             else if (stepX < 0)
             {
-                angle = Math.PI + Math.Atan((double)(stepY / stepX));
+                angle = Math.PI + Math.Atan(stepY / stepX);
             }
             //vertical positive
             else if (stepX == 0 && stepY > 0)
@@ -594,7 +594,7 @@ namespace CarWasher
 
             // The time allowed in seconds grows with starting dirt. For example, 600 / 30 gives 20
             // s.
-            acceptableTime = (float)(startingCleanlinessScore / data.AcceptableTimeModifier);
+            acceptableTime = startingCleanlinessScore / data.AcceptableTimeModifier;
 
             m_sprite = new Sprite(Globals.textureManager.LoadTexture(m_spritePath + m_spriteFile));
             m_sprite.CurrentFrame = m_animation[0];
@@ -606,8 +606,7 @@ namespace CarWasher
         public override object Clone()
         {
             // Shallow copy, so objects share m_sprite.
-            Car clone = (Car)this.MemberwiseClone();
-            return clone;
+            return this.MemberwiseClone();
         }
     }
 }

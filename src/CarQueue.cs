@@ -89,7 +89,7 @@ namespace CarWasher
         public int CarLimit
         {
             get { return carLimit; }
-            set { carLimit = (int)MathHelper.Clamp(value, 1, maxCars); }
+            set { carLimit = MathHelper.Clamp(value, 1, maxCars); }
         }
 
         public bool PauseQueueMovement

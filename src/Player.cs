@@ -718,8 +718,7 @@ namespace CarWasher
         {
             // A shallow copy: the clone shares the tool list, the toolLevels array and the sound
             // cues with the original.
-            Player newPlayer = (Player)this.MemberwiseClone();
-            return newPlayer;
+            return this.MemberwiseClone();
         }
     }
     

@@ -41,7 +41,6 @@ namespace CarWasher
         /// <returns>A texture2D from the given file path</returns>
         public Texture2D LoadTexture(String filename)
         {
-            Texture2D texture;
             Texture newTexture;
             if (filename.Length > 0)
             {
@@ -49,8 +48,7 @@ namespace CarWasher
                 {
                     if (filename == tex.filename)
                     {
-                        texture = tex.texture;
-                        return texture;
+                        return tex.texture;
                     }
                 }
                 newTexture.filename = filename;

@@ -200,8 +200,7 @@ namespace CarWasher.GUI
         {
             // This is a shallow copy, so the clone shares its background, image list, captions and
             // Activate handlers.
-            Button buttonClone = (Button)this.MemberwiseClone();
-            return buttonClone;
+            return this.MemberwiseClone();
         }
         #endregion
 

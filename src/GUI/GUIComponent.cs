@@ -41,8 +41,7 @@ namespace CarWasher.GUI
         public virtual object Clone()
         {
             // MemberwiseClone is shallow, so reference fields are shared with the copy.
-            GUIComponent guiComponent = (GUIComponent)this.MemberwiseClone();
-            return guiComponent;
+            return this.MemberwiseClone();
         }
         #endregion
     }

@@ -84,8 +84,7 @@ namespace CarWasher.GUI
         public virtual object Clone()
         {
             // A shallow copy: the clone shares the same texture.
-            Image newImage = (Image)MemberwiseClone();
-            return newImage;
+            return MemberwiseClone();
         }
     }
 }

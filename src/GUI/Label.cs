@@ -73,8 +73,8 @@ namespace CarWasher.GUI
                 // label's position.
                 if (m_background != null)
                 {
-                    offset.X = (float)(m_background.Frame.Width - strSize.X) / 2.0f;
-                    offset.Y = (float)(m_background.Frame.Height - strSize.Y) / 2.0f;
+                    offset.X = (m_background.Frame.Width - strSize.X) / 2.0f;
+                    offset.Y = (m_background.Frame.Height - strSize.Y) / 2.0f;
                 }
 
                 spriteBatch.DrawString(m_font, Text, Position + offset, Color.Black);
@@ -84,8 +84,7 @@ namespace CarWasher.GUI
         public override object Clone()
         {
             // A shallow copy: the clone shares the same Image objects and font as the original.
-            Label component = (Label)MemberwiseClone();
-            return component;
+            return MemberwiseClone();
         }
     }
 }

@@ -164,8 +164,7 @@ namespace CarWasher.Graphics
         public virtual object Clone()
         {
             // The clone is shallow, so the copy shares the same Texture2D as the original.
-            Sprite clone = (Sprite)this.MemberwiseClone();
-            return clone;
+            return this.MemberwiseClone();
         }
 
         #endregion

@@ -185,8 +185,7 @@ namespace CarWasher.Ninjas
         public override object Clone()
         {
             // Shallow copy: AnimFrames, the sprite and the spawn point reference are shared.
-            Ninja n = this.MemberwiseClone() as Ninja;
-            return n;
+            return this.MemberwiseClone();
         }
 
     }

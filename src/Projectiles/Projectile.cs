@@ -180,8 +180,7 @@ namespace CarWasher.Projectiles
         {
 
             // Shallow copy: AnimFrames and the sprite are shared with the original.
-            Projectile p = this.MemberwiseClone() as Projectile;
-            return p;
+            return this.MemberwiseClone();
         }
 
     }

@@ -42,7 +42,7 @@ namespace CarWasher.Projectiles
         {
             // After a hit, reaching animation step 2 ends the projectile; it stops moving from
             // then on.
-            if (Action == ProjectileAction.Hit && (int)m_animSequence == 2)
+            if (Action == ProjectileAction.Hit && m_animSequence == 2)
             {
                 Action = ProjectileAction.Done;
                 return;

@@ -88,7 +88,7 @@ namespace CarWasher.StateManagement.States
                 {
                     panelOverlayRect =
                         new Rectangle((int)(Position.X - Origin.X), (int)(Position.Y - Origin.Y),
-                                        (int)PanelImage.Width, (int)PanelImage.Height);
+                                        PanelImage.Width, PanelImage.Height);
                 }
                 return panelOverlayRect;
             }

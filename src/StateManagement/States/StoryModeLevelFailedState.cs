@@ -133,13 +133,13 @@ namespace CarWasher.StateManagement.States
 				case Buttons.LeftThumbstickDown:
 				case Buttons.RightThumbstickDown:
 					// Clamped to 0 to 1, so the selection stops at the ends instead of wrapping.
-					btnIndex = ( int )MathHelper.Clamp( btnIndex + 1, 0, 1 );
+					btnIndex = MathHelper.Clamp( btnIndex + 1, 0, 1 );
 					break;
 
 				case Buttons.DPadUp:
 				case Buttons.LeftThumbstickUp:
 				case Buttons.RightThumbstickUp:
-					btnIndex = ( int )MathHelper.Clamp( btnIndex - 1, 0, 1 );
+					btnIndex = MathHelper.Clamp( btnIndex - 1, 0, 1 );
 					break;
 			}
 		}
