@@ -293,20 +293,20 @@ namespace CarWasher
                             break;
 
                         case CarState.InQueue:
-                            // In spite of its name, this is true when some car is already in the
-                            // Washing state; only one car is washed at a time.
-                            bool isWasherEmpty = false;
+                            // This is true when some car is already in the Washing state; only one
+                            // car is washed at a time.
+                            bool isWasherBusy = false;
 
                             foreach (Car checkCar in cars)
                             {
                                 if (checkCar.State == CarState.Washing)
                                 {
-                                    isWasherEmpty = true;
+                                    isWasherBusy = true;
                                     break;
                                 }
                             }
                             
-                            if (isWasherEmpty || PauseQueueMovement)
+                            if (isWasherBusy || PauseQueueMovement)
                                 continue;
 
                             car.State = CarState.Washing;

@@ -91,12 +91,12 @@ namespace CarWasher.Ninjas
                     Globals.ninjaManager.spawnNinja(NinjaType.Clone);
                     // Relies on spawnNinja having made a CloneNinja that LastNinjaSpawn now
                     // returns; anything else gives null and the next line throws.
-                    CloneNinja temp = Globals.ninjaManager.LastNinjaSpawn as CloneNinja;
-                    temp.original = false;
+                    CloneNinja clone = Globals.ninjaManager.LastNinjaSpawn as CloneNinja;
+                    clone.original = false;
                     // Random.Next has an exclusive upper bound, so the index is always valid;
                     // removing the point stops two clones sharing it.
                     int index = RandomNumbers.Rand.Next(0, spawnPoints.Count);
-                    temp.Sprite.Center = spawnPoints[index];
+                    clone.Sprite.Center = spawnPoints[index];
                     spawnPoints.RemoveAt(index);
                     delayTimer = 0;
                 }

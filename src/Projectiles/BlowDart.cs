@@ -100,8 +100,8 @@ namespace CarWasher.Projectiles
 
 				if ( stunnedPlayer )
 				{
-					Projectile playerDart = new PlayerParalyzedParticle( 8.0 );
-					Globals.projectileManager.AddProjectile( ref playerDart );
+					Projectile paralysisParticle = new PlayerParalyzedParticle( 8.0 );
+					Globals.projectileManager.AddProjectile( ref paralysisParticle );
 				}
 				return;
 			}

@@ -28,7 +28,7 @@ namespace CarWasher.StateManagement.States
         TextButton m_btnBack, m_toolSwapBtn;
 
         Slider m_sfxSlider, m_musicSlider;
-        Caption toolSwapAudioCueBtn;
+        Caption toolSwapAudioCueValue;
 
         int selectedIndex;
 
@@ -65,7 +65,7 @@ namespace CarWasher.StateManagement.States
             m_toolSwapBtn = new TextButton("Tool Swap Audio Cue: ", new Vector2(200, 320), false, 18);
             // The value caption sits 20 pixels to the right of the button text, so the button has
             // to be measured first.
-            toolSwapAudioCueBtn = new Caption(220 + m_toolSwapBtn.Bounds.Width, 320, Data.PlayCueForToolSwap.ToString(), 18, false);
+            toolSwapAudioCueValue = new Caption(220 + m_toolSwapBtn.Bounds.Width, 320, Data.PlayCueForToolSwap.ToString(), 18, false);
 
             // Starts on the blank caption at index 1; the first Down moves to 2 and the first Up
             // wraps to 6.
@@ -112,8 +112,8 @@ namespace CarWasher.StateManagement.States
                 m_toolSwapBtn.Draw(m_spriteBatch);
             }
 
-            m_spriteBatch.DrawString(m_font, toolSwapAudioCueBtn.Text,
-                    new Vector2(toolSwapAudioCueBtn.X, toolSwapAudioCueBtn.Y), Color.Black);
+            m_spriteBatch.DrawString(m_font, toolSwapAudioCueValue.Text,
+                    new Vector2(toolSwapAudioCueValue.X, toolSwapAudioCueValue.Y), Color.Black);
 
             if (selectedIndex == 6)
 
@@ -155,7 +155,7 @@ namespace CarWasher.StateManagement.States
         private void ToolSwapAudioCueSelected()
         {
             Data.PlayCueForToolSwap = !Data.PlayCueForToolSwap;
-            toolSwapAudioCueBtn.Text = Data.PlayCueForToolSwap.ToString();
+            toolSwapAudioCueValue.Text = Data.PlayCueForToolSwap.ToString();
         }
 
         public void BackActivated(object sender, EventArgs args)

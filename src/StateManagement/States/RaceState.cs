@@ -305,10 +305,10 @@ namespace CarWasher.StateManagement.States
             m_isGameOver = false;
         }
 
-        protected override void DrawGUI(SpriteBatch m_spriteBatch)
+        protected override void DrawGUI(SpriteBatch spriteBatch)
         {
-            base.DrawGUI(m_spriteBatch);
-            m_tipGUI.Draw(m_spriteBatch);   
+            base.DrawGUI(spriteBatch);
+            m_tipGUI.Draw(spriteBatch);   
         }
 
         public override void Update(GameTime gameTime)

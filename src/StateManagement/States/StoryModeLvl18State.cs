@@ -128,9 +128,9 @@ namespace CarWasher.StateManagement.States
 
             // The player data is read, changed and written back before saving, so the glue bomb
             // guide stays unlocked across sessions.
-            PlayerData e = Data.CurrentPlayer;
-            e.UnlockedNinjaGuides.Add(NinjaType.GlueBomb.ToString());
-            Data.CurrentPlayer = e;
+            PlayerData data = Data.CurrentPlayer;
+            data.UnlockedNinjaGuides.Add(NinjaType.GlueBomb.ToString());
+            Data.CurrentPlayer = data;
             Data.SaveData();
         }
     }

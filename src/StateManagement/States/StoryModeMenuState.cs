@@ -188,12 +188,12 @@ namespace CarWasher.StateManagement.States
 
 			for ( int x = 0; x < calendarButtons.Length; x++ )
 			{
-				Button temp = new Button( "Default" );
-				temp.Bounds = new Rectangle( 678, 486, 109, 100 );
-				temp.AddCaption( 55, 50, "Back", 18, true );
-				temp.Position = new Vector2( 678, 486 );
-				temp.Activate += BackActivated;
-				calendarButtons[ x ].Add( temp );
+				Button back = new Button( "Default" );
+				back.Bounds = new Rectangle( 678, 486, 109, 100 );
+				back.AddCaption( 55, 50, "Back", 18, true );
+				back.Position = new Vector2( 678, 486 );
+				back.Activate += BackActivated;
+				calendarButtons[ x ].Add( back );
 
 				if ( x != 0 )
 				{
