@@ -14,7 +14,7 @@ using Xunit;
 namespace CarWasher.Tests
 {
     /// <summary>
-    /// Issue 5: the car-wash day, the store, the three extra modes, saving and loading, pausing.
+    /// The car-wash day, the store, the three extra modes, saving and loading, pausing.
     /// Each test puts the profile back as it found it, so the start test still sees a new player.
     /// </summary>
     [Collection("Game")]
@@ -126,9 +126,8 @@ namespace CarWasher.Tests
         }
         #endregion
 
-        #region Jobs
         /// <summary>
-        /// Job: an extra mode starts from the main menu through Extra Modes, shows its intro box,
+        /// An extra mode starts from the main menu through Extra Modes, shows its intro box,
         /// and once the box is closed a car comes through the queue into the wash.
         /// </summary>
         [Fact]
@@ -156,7 +155,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Job: the car in the wash is washed with the controller (walk to each side, face the car,
+        /// The car in the wash is washed with the controller (walk to each side, face the car,
         /// pick the tool it needs) until it is clean, and A takes its pay.
         /// </summary>
         [Fact]
@@ -199,7 +198,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Job: the day runs to 17:00, the lot empties and the day-end screen opens; Keep Going
+        /// The day runs to 17:00, the lot empties and the day-end screen opens; Keep Going
         /// returns to the same game on day 2 in the morning.
         /// </summary>
         [Fact]
@@ -227,7 +226,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Job: Go Shopping opens the store, which sells a tool level and an upgrade for money;
+        /// Go Shopping opens the store, which sells a tool level and an upgrade for money;
         /// both are there when play goes on, and the sprinkler bought sprays the waiting car.
         /// </summary>
         [Fact]
@@ -286,7 +285,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Job: Race To $5,000 ends when the money reaches $5,000, back to the main menu, and its
+        /// Race To $5,000 ends when the money reaches $5,000, back to the main menu, and its
         /// score is listed under High Scores (kept in memory with no storage device).
         /// </summary>
         [Fact]
@@ -335,7 +334,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Job: Endless Summer goes on through four destroyed cars and ends on the fifth, with its
+        /// Endless Summer goes on through four destroyed cars and ends on the fifth, with its
         /// score listed for the mode. A on a wreck pays nothing; the wreck leaves when its wait is
         /// over.
         /// </summary>
@@ -382,7 +381,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Job: Save Game stores the paused extra-mode game in the profile (and on disk), and Load
+        /// Save Game stores the paused extra-mode game in the profile (and on disk), and Load
         /// Game restores it into its own mode with its day, money, tool levels, upgrades and, for
         /// Endless Summer, its destroyed-car count.
         /// </summary>
@@ -445,7 +444,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Job: Start or Back pauses to the main menu, where the game stands still, and Resume Game
+        /// Start or Back pauses to the main menu, where the game stands still, and Resume Game
         /// re-enters the same game where it was; Take a Break at day end does the same.
         /// </summary>
         [Fact]
@@ -477,7 +476,6 @@ namespace CarWasher.Tests
             Assert.Same(game, m_game.Top);
             Assert.Equal(1, game.Day);
         }
-        #endregion
 
         #region Rules
         /// <summary>

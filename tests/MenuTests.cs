@@ -128,7 +128,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Sign-in (issue 2): signing in again, with the profile list read back from disk as the
+        /// Sign-in: signing in again, with the profile list read back from disk as the
         /// next run does, finds the saved profile by gamertag and goes to the main menu without
         /// creating a second one.
         /// </summary>
@@ -159,7 +159,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Options (issue 7) and Sound (issue 4): on the DPad, row "Volume" moves both volumes
+        /// Options and Sound: on the DPad, row "Volume" moves both volumes
         /// (held, clamped to 0..2), "Music" and "SFX" one each, A toggles the tool-swap cue, and
         /// Back saves on leaving: Data holds the values, the XACT Music and Default categories play
         /// at them, and Settings.sav keeps them for the profile.
@@ -208,7 +208,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// High Scores (issue 7): the shoulders cycle through the unlocked modes only (Week To
+        /// High Scores: the shoulders cycle through the unlocked modes only (Week To
         /// Remember, Race, Endless Summer), each page listing its five rows from Data, and any other
         /// button leaves.
         /// </summary>
@@ -249,7 +249,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Ninja Pocket Guide (issue 7): unlocked entries show their names and the rest "???"; A on a
+        /// Ninja Pocket Guide: unlocked entries show their names and the rest "???"; A on a
         /// locked entry does nothing, A on an unlocked one opens its page with the name from
         /// Config.NinjaIndex and the ninja animating, and Back returns to the list.
         /// </summary>
@@ -307,7 +307,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Sound (issue 4), through a story day's pause (issue 6): PlayMusic swaps the menu theme for
+        /// Sound, through a story day's pause: PlayMusic swaps the menu theme for
         /// the day's track and back, stopping the old cue; the hose cue plays in the day, is paused
         /// when Start leaves it for the main menu (which offers Resume Game but no Save Game for a
         /// story day) and the same cue resumes with Resume Game.

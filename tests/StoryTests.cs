@@ -162,7 +162,7 @@ namespace CarWasher.Tests
         #endregion
 
         /// <summary>
-        /// Story mode (issue 6): Story opens the calendar on day 1; day 1 shows its new gear and its
+        /// Story mode: Story opens the calendar on day 1; day 1 shows its new gear and its
         /// goals, is played by washing cars until its $8 are earned, and is won at closing time: the
         /// completed screen shows, the profile (on disk too) opens day 2, and Continue returns to
         /// the calendar, where A now starts day 2.
@@ -193,7 +193,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Story mode (issue 6): a day closed without its goals is lost; the failed screen's Retry
+        /// Story mode: a day closed without its goals is lost; the failed screen's Retry
         /// replays the same day from its first screen, as a new game, and Quit returns to the
         /// calendar over the main menu.
         /// </summary>
@@ -227,7 +227,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Story mode (issue 6), trial check: day 10, won by polishing (here to a sparkle) seven cars or more and earning $150,
+        /// Story mode, trial check: day 10, won by polishing (here to a sparkle) seven cars or more and earning $150,
         /// opens day 11 and, the game being unpurchased, shows "Thanks for Playing!", whose exit
         /// opens the Marketplace before the calendar returns.
         /// </summary>
@@ -262,7 +262,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Story mode (issue 6): winning day 16 shows "New game mode unlocked!!!" for A Week To
+        /// Story mode: winning day 16 shows "New game mode unlocked!!!" for A Week To
         /// Remember after the completed screen, sets ExtraModeOneUnlocked with the Sword Ninja's
         /// guide entry, and the main menu then offers Extra Modes and High Scores.
         /// </summary>
@@ -301,7 +301,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Story mode (issue 6): the calendar derives the extra modes from the story level each time
+        /// Story mode: the calendar derives the extra modes from the story level each time
         /// it opens: A Week To Remember from 17, Race from 24, Endless Summer at 30, and a lower
         /// level locks them again.
         /// </summary>
@@ -326,7 +326,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Story mode (issue 6): each of the 30 days, with the story level raised to it, starts from
+        /// Story mode: each of the 30 days, with the story level raised to it, starts from
         /// the calendar, shows its goals screen last before the day, and plays a few seconds; day 11,
         /// the first past the trial, opens the Marketplace first.
         /// </summary>
@@ -349,7 +349,7 @@ namespace CarWasher.Tests
         }
 
         /// <summary>
-        /// Story mode (issue 6) and Credits (issue 7): winning day 30 ends the story with the
+        /// Story mode and Credits: winning day 30 ends the story with the
         /// credits after the completed screen; they roll to their end and pop themselves, and the
         /// calendar returns with Endless Summer unlocked.
         /// </summary>
