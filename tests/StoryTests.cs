@@ -240,7 +240,7 @@ namespace CarWasher.Tests
             m_game.Run(() => Globals.ninjaManager.SpawnNinjas = false);
 
             int polished = 0;
-            for (int i = 0; i < 40 && (polished < 8 || m_game.Run(() => Globals.player.MoneyEarned) < 150); i++)
+            for (int i = 0; i < 40 && (polished < 8 || m_game.Run(() => Globals.player.MoneyEarned) < Config.StoryMode.Lvl10_MoneyToEarn); i++)
             {
                 if (WashNextCar(m_game, Cleanliness.SparklingClean))
                 {
@@ -278,7 +278,7 @@ namespace CarWasher.Tests
             m_game.Run(() =>
             {
                 Globals.ninjaManager.SpawnNinjas = false;
-                Globals.player.Money += 250;
+                Globals.player.Money += Config.StoryMode.Lvl16_MoneyToEarn;
             });
             PlayToClosing(m_game);
             Assert.Equal(CWState.StoryModeLevelCompleted, m_game.Top.StateType);

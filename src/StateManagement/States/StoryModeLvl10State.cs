@@ -90,16 +90,16 @@ namespace CarWasher.StateManagement.States
 
 		protected override bool AreLevelGoalsMet()
 		{
-			if ( Globals.player.MoneyEarned < 150 ) return false;
+			if ( Globals.player.MoneyEarned < Config.StoryMode.Lvl10_MoneyToEarn ) return false;
 
-			if ( carsPolished < 7 ) return false;
+			if ( carsPolished < Config.StoryMode.Lvl10_CarsToPolish ) return false;
 
 			return true;
 		}
 
 		protected override void SetGoalsText()
 		{
-			m_gui.SetGoalsText( "Earn $" + 150.ToString() + "  Polished Cars " + carsPolished + "/" + 7.ToString() );
+			m_gui.SetGoalsText( "Earn $" + Config.StoryMode.Lvl10_MoneyToEarn.ToString() + "  Polished Cars " + carsPolished + "/" + Config.StoryMode.Lvl10_CarsToPolish.ToString() );
 		}
 
 		protected override void SetUpPrelevelScreens()

@@ -82,12 +82,12 @@ namespace CarWasher.StateManagement.States
         protected override bool AreLevelGoalsMet()
         {
             // Inclusive: exactly $160 meets the goal.
-            return Globals.player.MoneyEarned >= 160;
+            return Globals.player.MoneyEarned >= Config.StoryMode.Lvl11_MoneyToEarn;
         }
 
         protected override void SetGoalsText()
         {
-            m_gui.SetGoalsText("Earn $" + 160.ToString());
+            m_gui.SetGoalsText("Earn $" + Config.StoryMode.Lvl11_MoneyToEarn.ToString());
         }
 
         protected override void SetUpPrelevelScreens()

@@ -92,13 +92,13 @@ namespace CarWasher.StateManagement.States
 
         protected override bool AreLevelGoalsMet()
         {
-            return Globals.player.MoneyEarned >= 200 && carsWaxedCounter >= 7;
+            return Globals.player.MoneyEarned >= Config.StoryMode.Lvl13_MoneyToEarn && carsWaxedCounter >= Config.StoryMode.Lvl13_CarsToWax;
         }
 
         protected override void SetGoalsText()
         {
             // Built every time it is called so the waxed count, for example "3/7", stays current.
-            m_gui.SetGoalsText("Earn $" + 200.ToString() + "  Waxed Cars " + carsWaxedCounter + "/" + 7.ToString());
+            m_gui.SetGoalsText("Earn $" + Config.StoryMode.Lvl13_MoneyToEarn.ToString() + "  Waxed Cars " + carsWaxedCounter + "/" + Config.StoryMode.Lvl13_CarsToWax.ToString());
         }
 
         protected override void SetUpPrelevelScreens()

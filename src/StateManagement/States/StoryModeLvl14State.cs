@@ -74,13 +74,12 @@ namespace CarWasher.StateManagement.States
 
         protected override bool AreLevelGoalsMet()
         {
-            // The 215 must match both levelGoalsMessage and SetGoalsText.
-            return Globals.player.MoneyEarned >= 215;
+            return Globals.player.MoneyEarned >= Config.StoryMode.Lvl14_MoneyToEarn;
         }
 
         protected override void SetGoalsText()
         {
-            m_gui.SetGoalsText( "Earn $" + 215.ToString() );
+            m_gui.SetGoalsText( "Earn $" + Config.StoryMode.Lvl14_MoneyToEarn.ToString() );
         }
 
         protected override void SetUpPrelevelScreens()

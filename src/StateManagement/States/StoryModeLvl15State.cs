@@ -77,13 +77,13 @@ namespace CarWasher.StateManagement.States
 
 		protected override bool AreLevelGoalsMet()
 		{
-			if ( Globals.player.MoneyEarned < 230 ) return false;
+			if ( Globals.player.MoneyEarned < Config.StoryMode.Lvl15_MoneyToEarn ) return false;
 			return true;
 		}
 
 		protected override void SetGoalsText()
 		{
-			m_gui.SetGoalsText( "Earn $" + 230.ToString() );
+			m_gui.SetGoalsText( "Earn $" + Config.StoryMode.Lvl15_MoneyToEarn.ToString() );
 		}
 
 		protected override void SetUpPrelevelScreens()

@@ -93,12 +93,12 @@ namespace CarWasher.StateManagement.States
         protected override bool AreLevelGoalsMet()
         {
             // Inclusive: exactly $250 meets the goal.
-            return Globals.player.MoneyEarned >= 250;
+            return Globals.player.MoneyEarned >= Config.StoryMode.Lvl16_MoneyToEarn;
         }
 
         protected override void SetGoalsText()
         {
-            m_gui.SetGoalsText("Earn $" + 250.ToString());
+            m_gui.SetGoalsText("Earn $" + Config.StoryMode.Lvl16_MoneyToEarn.ToString());
         }
 
         protected override void SetUpPrelevelScreens()

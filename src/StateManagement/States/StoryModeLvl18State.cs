@@ -91,12 +91,12 @@ namespace CarWasher.StateManagement.States
 
         protected override bool AreLevelGoalsMet()
         {
-            return  Globals.player.MoneyEarned >= 300;
+            return  Globals.player.MoneyEarned >= Config.StoryMode.Lvl18_MoneyToEarn;
         }
 
         protected override void SetGoalsText()
         {
-            m_gui.SetGoalsText("Earn $" + 300.ToString());
+            m_gui.SetGoalsText("Earn $" + Config.StoryMode.Lvl18_MoneyToEarn.ToString());
         }
 
         protected override void SetUpPrelevelScreens()

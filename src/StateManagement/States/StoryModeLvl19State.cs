@@ -81,14 +81,13 @@ namespace CarWasher.StateManagement.States
 
         protected override bool AreLevelGoalsMet()
         {
-            // Only money earned counts toward the goal. This 400 must stay in step with
-            // levelGoalsMessage and SetGoalsText.
-            return Globals.player.MoneyEarned >= 400;
+            // Only money earned counts toward the goal.
+            return Globals.player.MoneyEarned >= Config.StoryMode.Lvl19_MoneyToEarn;
         }
 
         protected override void SetGoalsText()
         {
-            m_gui.SetGoalsText( "Earn $" + 400.ToString() );
+            m_gui.SetGoalsText( "Earn $" + Config.StoryMode.Lvl19_MoneyToEarn.ToString() );
         }
 
         protected override void  SetUpPrelevelScreens()

@@ -20,7 +20,7 @@ namespace CarWasher.StateManagement.States
             m_carSpawnTimes = new int[10] { 10, 10, 10, 10, 10, 10, 10, 9, 9, 8 };
 
             m_gameLevel = 8;
-            levelGoalsMessage = "Survive and earn " + "$" + (5 * 85).ToString() + " or more!";
+            levelGoalsMessage = "Survive and earn " + "$" + Config.StoryMode.Lvl20_MoneyToEarn.ToString() + " or more!";
 
             levelToUnlock = 21;
 
@@ -81,7 +81,7 @@ namespace CarWasher.StateManagement.States
         {
             bool retval = false;
 
-            if (Globals.player.MoneyEarned >= 5 * 85)
+            if (Globals.player.MoneyEarned >= Config.StoryMode.Lvl20_MoneyToEarn)
             {
                 retval = true;
             }
@@ -91,7 +91,7 @@ namespace CarWasher.StateManagement.States
 
         protected override void SetGoalsText()
         {
-            m_gui.SetGoalsText("Earn $" + (5 * 85).ToString());
+            m_gui.SetGoalsText("Earn $" + Config.StoryMode.Lvl20_MoneyToEarn.ToString());
         }
 
         protected override void SetUpPrelevelScreens()

@@ -91,13 +91,12 @@ namespace CarWasher.StateManagement.States
 
         protected override bool AreLevelGoalsMet()
         {
-            // Must stay in step with the 525 in the goals message and goals text.
-            return Globals.player.MoneyEarned >= 525;
+            return Globals.player.MoneyEarned >= Config.StoryMode.Lvl24_MoneyToEarn;
         }
 
         protected override void SetGoalsText()
         {
-            m_gui.SetGoalsText("Earn $" + 525);
+            m_gui.SetGoalsText("Earn $" + Config.StoryMode.Lvl24_MoneyToEarn);
         }
         protected override void SetUpPrelevelScreens()
         {

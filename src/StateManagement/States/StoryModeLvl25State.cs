@@ -20,7 +20,7 @@ namespace CarWasher.StateManagement.States
             m_carSpawnTimes = new int[10] { 10, 10, 10, 10, 10, 10, 10, 9, 9, 8 };
 
             m_gameLevel = 10;
-            levelGoalsMessage = "Survive and earn " + "$" + (6 * 90).ToString() + " or more!";
+            levelGoalsMessage = "Survive and earn " + "$" + Config.StoryMode.Lvl25_MoneyToEarn.ToString() + " or more!";
 
             levelToUnlock = 26;
 
@@ -86,7 +86,7 @@ namespace CarWasher.StateManagement.States
         {
             bool retval = false;
 
-            if (Globals.player.MoneyEarned >= 6 * 90)
+            if (Globals.player.MoneyEarned >= Config.StoryMode.Lvl25_MoneyToEarn)
             {
                 retval = true;
             }
@@ -96,7 +96,7 @@ namespace CarWasher.StateManagement.States
 
         protected override void SetGoalsText()
         {
-            m_gui.SetGoalsText("Earn $" + (6 * 90).ToString());
+            m_gui.SetGoalsText("Earn $" + Config.StoryMode.Lvl25_MoneyToEarn.ToString());
         }
 
         protected override void SetUpPrelevelScreens()

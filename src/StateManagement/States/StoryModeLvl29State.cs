@@ -95,13 +95,12 @@ namespace CarWasher.StateManagement.States
 
         protected override bool AreLevelGoalsMet()
         {
-            // Must stay in step with the 600 in the goals message and goals text.
-            return Globals.player.MoneyEarned >= 600;
+            return Globals.player.MoneyEarned >= Config.StoryMode.Lvl29_MoneyToEarn;
         }
 
         protected override void SetGoalsText()
         {
-            m_gui.SetGoalsText("Earn $" + 600);
+            m_gui.SetGoalsText("Earn $" + Config.StoryMode.Lvl29_MoneyToEarn);
         }
 
         protected override void WinLevel()

@@ -67,7 +67,7 @@ namespace CarWasher.StateManagement.States
 		{
 			bool result = false;
 
-			if ( Globals.player.MoneyEarned >= 65 )
+			if ( Globals.player.MoneyEarned >= Config.StoryMode.Lvl3_MoneyToEarn )
 				result = true;
 
 			return result;
@@ -75,8 +75,7 @@ namespace CarWasher.StateManagement.States
 
 		protected override void SetGoalsText()
 		{
-			// Must stay equal to the 65 in AreLevelGoalsMet.
-			m_gui.SetGoalsText( "Earn $" + 65.ToString() );
+			m_gui.SetGoalsText( "Earn $" + Config.StoryMode.Lvl3_MoneyToEarn.ToString() );
 		}
 
 		protected override void SetUpPrelevelScreens()

@@ -27,8 +27,7 @@ namespace CarWasher.StateManagement.States
             // Set the game level
             m_gameLevel = 2;
 
-            // Keep the amount in line with AreLevelGoalsMet and SetGoalsText, which hard-code 80
-            // on their own.
+            // Keep the amount in line with AreLevelGoalsMet and SetGoalsText.
             levelGoalsMessage = "Earn $80 or more!";
 
             // Set level to unlock next level
@@ -69,12 +68,12 @@ namespace CarWasher.StateManagement.States
         /// </summary>
         protected override bool AreLevelGoalsMet()
         {
-            return Globals.player.MoneyEarned >= 80;        
+            return Globals.player.MoneyEarned >= Config.StoryMode.Lvl4_MoneyToEarn;        
         }
 
         protected override void SetGoalsText()
         {
-            m_gui.SetGoalsText("Earn $" + 80.ToString());
+            m_gui.SetGoalsText("Earn $" + Config.StoryMode.Lvl4_MoneyToEarn.ToString());
         }
     }
 }

@@ -81,16 +81,16 @@ namespace CarWasher.StateManagement.States
 
 		protected override bool AreLevelGoalsMet()
 		{
-			if ( Globals.player.MoneyEarned < 90 ) return false;
+			if ( Globals.player.MoneyEarned < Config.StoryMode.Lvl5_MoneyToEarn ) return false;
 
-			if ( carsPolished < 5 ) return false;
+			if ( carsPolished < Config.StoryMode.Lvl5_CarsToPolish ) return false;
 
 			return true;
 		}
 
 		protected override void SetGoalsText()
 		{
-			m_gui.SetGoalsText( "Earn $" + 90.ToString() +"  Polished Cars " + carsPolished + "/" + 5.ToString() );
+			m_gui.SetGoalsText( "Earn $" + Config.StoryMode.Lvl5_MoneyToEarn.ToString() +"  Polished Cars " + carsPolished + "/" + Config.StoryMode.Lvl5_CarsToPolish.ToString() );
 		}
 
 		protected override void SetUpPrelevelScreens()

@@ -84,7 +84,7 @@ namespace CarWasher.StateManagement.States
 		{
 			bool result = false;
 
-			if ( Globals.player.MoneyEarned >= 120 )
+			if ( Globals.player.MoneyEarned >= Config.StoryMode.Lvl8_MoneyToEarn )
 				result = true;
 
 			return result;
@@ -92,8 +92,7 @@ namespace CarWasher.StateManagement.States
 
 		protected override void SetGoalsText()
 		{
-			// Must stay equal to the 120 in AreLevelGoalsMet.
-			m_gui.SetGoalsText( "Earn $" + 120.ToString() );
+			m_gui.SetGoalsText( "Earn $" + Config.StoryMode.Lvl8_MoneyToEarn.ToString() );
 		}
 
 

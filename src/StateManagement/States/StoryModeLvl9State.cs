@@ -24,7 +24,7 @@ namespace CarWasher.StateManagement.States
             // Set the game level
             m_gameLevel = 4;
 
-            // Keep in line with the 130 in AreLevelGoalsMet and SetGoalsText.
+            // Keep in line with AreLevelGoalsMet and SetGoalsText.
             levelGoalsMessage = "Earn $130 or more!";
 
             // Set level to unlock next level
@@ -61,12 +61,12 @@ namespace CarWasher.StateManagement.States
         /// </summary>
         protected override bool AreLevelGoalsMet()
         {
-            return Globals.player.MoneyEarned >= 130;
+            return Globals.player.MoneyEarned >= Config.StoryMode.Lvl9_MoneyToEarn;
         }
 
         protected override void SetGoalsText()
         {
-            m_gui.SetGoalsText("Earn $" + 130.ToString());
+            m_gui.SetGoalsText("Earn $" + Config.StoryMode.Lvl9_MoneyToEarn.ToString());
         }
 
         protected override void SetUpPrelevelScreens()
