@@ -28,7 +28,7 @@ namespace CarWasher.Ninjas
             m_sprite.CurrentFrame = m_currentAnim[m_animSequence].Frame;
            
             m_sprite.Center = m_spawnPoint.Position;
-            moveSpeed = 150;
+            moveSpeed = Config.Ninjas.Brawler_MovementSpeed;
             // The first target depends on the player's station: the east station when the player
             // is east or north, otherwise the south station.
             if (Globals.player.Position == Data.EastPlayerPosition ||
@@ -121,7 +121,7 @@ namespace CarWasher.Ninjas
                 guiRunTimer += gameTime.ElapsedGameTime.TotalSeconds;
                 // In the menu screen the brawler runs for 3 seconds, attacks, then reappears after
                 // Done, looping indefinitely.
-                if (guiRunTimer > 3)
+                if (guiRunTimer > Config.NinjaIndex.Brawler_RunTime)
                 {
                     NextAnimation();
                 }

@@ -38,7 +38,7 @@ namespace CarWasher.Ninjas
         /// <summary>
         /// A fixed value, whatever state the ninja is in.
         /// </summary>
-        public float Dirtiness { get { return 150f; } }
+        public float Dirtiness { get { return Config.Ninjas.Clone_CleanlinessModifier; } }
 
         /// <summary>
         /// Constructs a new instance of CloneNinja.
@@ -51,8 +51,8 @@ namespace CarWasher.Ninjas
             m_sprite.CurrentFrame = m_currentAnim[m_animSequence].Frame;
             m_sprite.Center = m_spawnPoint.Position;
 
-            moveSpeed = 150;
-            delay = 750;
+            moveSpeed = Config.Ninjas.Clone_MovementSpeed;
+            delay = Config.Ninjas.Clone_SpawnDelay;
 
             this.original = original;
 
@@ -155,7 +155,7 @@ namespace CarWasher.Ninjas
             if (Action == NinjaAction.Move)
             {
                 guiMoveTime += gameTime.ElapsedGameTime.TotalSeconds;
-                if (guiMoveTime > 1.5)
+                if (guiMoveTime > Config.NinjaIndex.CloneNInja_MoveTime)
                 {
                     NextAnimation();
                     Sound.SoundManager.PlayCue("SmallExplosion");

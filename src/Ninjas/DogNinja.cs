@@ -18,7 +18,7 @@ namespace CarWasher.Ninjas
 
         public float Dirtiness
         {
-            get { return 300f; }
+            get { return Config.Ninjas.Dogs_CleanlinessModifier; }
         }
 
         public DogNinja(int startDelay) : base(NinjaType.Dogs) 
@@ -28,7 +28,7 @@ namespace CarWasher.Ninjas
             SetAnimation(m_spawnPoint.Direction, NinjaAction.Appear);
             m_sprite.CurrentFrame = m_currentAnim[m_animSequence].Frame;
             m_sprite.Center = m_spawnPoint.Position;
-            moveSpeed = 150f;
+            moveSpeed = Config.Ninjas.Dogs_MovementSpeed;
             delay = startDelay;
             Sound.SoundManager.PlayCue("NinjaTeleport");
             // The target is fixed when the dog spawns. A later change of lead car does not
@@ -74,7 +74,7 @@ namespace CarWasher.Ninjas
                 // The timer only resets when Done is reached, so it stays above 3 until then.
                 // NextAnimation is therefore called on every frame in which the dog is still in
                 // Move.
-                if (guiRunTimer > 3) // After 3 seconds advance the animation
+                if (guiRunTimer > Config.NinjaIndex.NinjaDogs_RunTime) // After 3 seconds advance the animation
                 {
                     this.NextAnimation();
                     Sound.SoundManager.PlayCue("SmallExplosion");

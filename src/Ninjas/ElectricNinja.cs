@@ -69,7 +69,7 @@ namespace CarWasher.Ninjas
 
                     // The car may already be gone, for example if it was destroyed or left, so
                     // destroying it is skipped on null. The pause is lifted either way.
-                    if (destructionTimer > 3.0)
+                    if (destructionTimer > Config.Ninjas.ElectricNinja_DestructionTime)
                     {
                         if (Globals.carQueue.LeadCar != null)
                         {

@@ -101,7 +101,7 @@ namespace CarWasher.Ninjas
         {
             guiSoundDelay += gameTime.ElapsedGameTime.TotalSeconds;
             // On the GUI screen the driving cue repeats about every five seconds.
-            if (guiSoundDelay > 5)
+            if (guiSoundDelay > Config.NinjaIndex.ExtremeMudSlinger_SoundDelay)
             {
                 Sound.SoundManager.PlayCue("CarDrivingBy");
                 guiSoundDelay = 0;

@@ -103,7 +103,7 @@ namespace CarWasher.Ninjas
             {
                 guiFlameTime += gameTime.ElapsedGameTime.TotalSeconds;
                 // In the preview the flame runs for three seconds before being doused.
-                if (guiFlameTime >= 3)
+                if (guiFlameTime >= Config.NinjaIndex.FlameNinja_FireTime)
                    Kill();
 
                }

@@ -45,7 +45,7 @@ namespace CarWasher.Ninjas
 
                 // After 1.5 seconds of preparing, the frog attacks again; hasShot is cleared so
                 // the next attack sequence fires exactly one tongue.
-                if (prepareTimer >= 1.5)
+                if (prepareTimer >= Config.Ninjas.FrogSummoner_TimBetweenShots)
                 {
                     SetAnimation(Direction.East, NinjaAction.Attack);
                     prepareTimer = 0.0;
@@ -114,7 +114,7 @@ namespace CarWasher.Ninjas
 
                 // After holding the player for 2 seconds the frog attacks again; with caughtPlayer
                 // set, that attack spits the player out.
-                if (holdPlayerTimer >= 2.0)
+                if (holdPlayerTimer >= Config.Ninjas.FrogSummoner_TimeToHoldPlayer)
                 {
                     hasShot = false;
 
@@ -145,7 +145,7 @@ namespace CarWasher.Ninjas
             {
                 prepareTimer += gameTime.ElapsedGameTime.TotalSeconds;
 
-                if (prepareTimer >= 1.5)
+                if (prepareTimer >= Config.Ninjas.FrogSummoner_TimBetweenShots)
                 {
                     SetAnimation(Direction.East, NinjaAction.Attack);
                     prepareTimer = 0.0;
@@ -201,7 +201,7 @@ namespace CarWasher.Ninjas
             {
                 holdPlayerTimer += gameTime.ElapsedGameTime.TotalSeconds;
 
-                if (holdPlayerTimer >= 2.0)
+                if (holdPlayerTimer >= Config.Ninjas.FrogSummoner_TimeToHoldPlayer)
                 {
                     hasShot = false;
 

@@ -29,7 +29,7 @@ namespace CarWasher.Ninjas
 
 			moveDirection = Waypoints.WashingStation - m_sprite.Center;
 			moveDirection.Normalize();
-			moveSpeed = 150;
+			moveSpeed = Config.Ninjas.KiteBomber_MovementSpeed;
 
 			SoundManager.PlayCue( "BlowingWind" );
 
@@ -73,7 +73,7 @@ namespace CarWasher.Ninjas
 		{
 			this.guiSoundDelay += gameTime.ElapsedGameTime.TotalSeconds;
 			// The wind cue repeats every five seconds on the display screen.
-			if ( this.guiSoundDelay > 5.0 )
+			if ( this.guiSoundDelay > Config.NinjaIndex.KiteBomber_SoundDelay )
 			{
 				this.guiSoundDelay = 0;
 				SoundManager.PlayCue( "BlowingWind" );

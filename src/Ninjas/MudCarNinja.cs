@@ -82,7 +82,7 @@ namespace CarWasher.Ninjas
         {
             // In the menu screen the drive-by sound repeats every 5 seconds.
             guiSoundDelay += gameTime.ElapsedGameTime.TotalSeconds;
-            if (guiSoundDelay > 5)
+            if (guiSoundDelay > Config.NinjaIndex.MudSlinger_SoundDelay)
             {
                 SoundManager.PlayCue("CarDrivingBy");
                 guiSoundDelay = 0;

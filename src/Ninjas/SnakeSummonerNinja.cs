@@ -36,7 +36,7 @@ namespace CarWasher.Ninjas
 
                 // After 2 seconds of preparing, the snake spits again; hasShot is cleared so the
                 // next attack sequence fires exactly one spit.
-                if (prepareTimer >= 2.0)
+                if (prepareTimer >= Config.Ninjas.SnakeSummoner_TimeBetweenShots)
                 {
                     SetAnimation(Direction.East, NinjaAction.Attack);
                     prepareTimer = 0.0;
@@ -77,7 +77,7 @@ namespace CarWasher.Ninjas
             {
                 prepareTimer += gameTime.ElapsedGameTime.TotalSeconds;
 
-                if (prepareTimer >= 2.0)
+                if (prepareTimer >= Config.Ninjas.SnakeSummoner_TimeBetweenShots)
                 {
                     SetAnimation(Direction.East, NinjaAction.Attack);
                     prepareTimer = 0.0;

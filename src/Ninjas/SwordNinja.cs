@@ -133,7 +133,7 @@ namespace CarWasher.Ninjas
 			{
 				guiMoveTimer += gameTime.ElapsedGameTime.TotalSeconds;
 
-				if ( guiMoveTimer > 3 )
+				if ( guiMoveTimer > Config.NinjaIndex.SwordNinja_MoveTime )
 				{
 					nextAnimation() ;
 				}	

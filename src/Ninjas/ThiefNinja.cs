@@ -434,7 +434,7 @@ namespace CarWasher.Ninjas
         {
             // The 15% is truncated toward zero. For example, 250 loses 37 and keeps
             // 213. Any amount under 7 loses nothing.
-            Globals.player.Money -= (int)(Globals.player.Money * .15);
+            Globals.player.Money -= (int)(Globals.player.Money * Config.Ninjas.Thief_StealPercentageOfTotalMoney);
             SoundManager.PlayCue("Pickpocket");
         }
 

@@ -43,7 +43,7 @@ namespace CarWasher.Ninjas
 			{
 				// Holds on the first frame for half a second between throws; m_frameTimeMS is
 				// reset so the frame cannot advance.
-				if ( m_animSequence == 0 && throwDelay <= 0.5 )
+				if ( m_animSequence == 0 && throwDelay <= Config.Ninjas.ThrowingStar_ThrowDelay )
 				{
 					throwDelay += gameTime.ElapsedGameTime.TotalSeconds;
 					m_frameTimeMS = 0;
@@ -76,7 +76,7 @@ namespace CarWasher.Ninjas
 
 			if ( Action == NinjaAction.Attack )
 			{
-				if ( m_animSequence == 0 && throwDelay <= 0.5 )
+				if ( m_animSequence == 0 && throwDelay <= Config.Ninjas.ThrowingStar_ThrowDelay )
 				{
 					throwDelay += gameTime.ElapsedGameTime.TotalSeconds;
 					m_frameTimeMS = 0;

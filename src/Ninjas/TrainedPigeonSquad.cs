@@ -48,7 +48,7 @@ namespace CarWasher.Ninjas
 			startPoint = Sprite.Center;
 			NextStep();
 
-			moveSpeed = 150;
+			moveSpeed = Config.Ninjas.PigeonSquad_MovementSpeed;
 			canBeKilled = false;
 		}
 
@@ -104,7 +104,7 @@ namespace CarWasher.Ninjas
 			{
 				timer += gameTime.ElapsedGameTime.TotalSeconds;
 				// Attack holds for one second before the dirt is applied.
-				if ( timer > 1 )
+				if ( timer > Config.Ninjas.PigeonSquad_AttackDelay )
 				{
 					if ( hitQueue )
 					{
@@ -148,7 +148,7 @@ namespace CarWasher.Ninjas
 					SoundManager.PlayCue( "PidgeonFlyover" );
 				}
 				guiMoveTimer += gameTime.ElapsedGameTime.TotalSeconds;
-				if ( guiMoveTimer > 3 )
+				if ( guiMoveTimer > Config.NinjaIndex.TrainedPigeons_MoveTime )
 				{
 					guiStep = 1;
 					timer = 0;

@@ -50,7 +50,7 @@ namespace CarWasher.Projectiles
 		public override void Update( GameTime gameTime )
 		{
 			// delay hit
-			if ( hitDelayTimer < 1.25 )
+			if ( hitDelayTimer < Config.Projectiles.BlowDart.HitDelay )
 			{
 				hitDelayTimer += gameTime.ElapsedGameTime.TotalSeconds;
 				return;
@@ -100,7 +100,7 @@ namespace CarWasher.Projectiles
 
 				if ( stunnedPlayer )
 				{
-					Projectile paralysisParticle = new PlayerParalyzedParticle( 8.0 );
+					Projectile paralysisParticle = new PlayerParalyzedParticle( Config.Projectiles.BlowDart.StunTime );
 					Globals.projectileManager.AddProjectile( ref paralysisParticle );
 				}
 				return;
@@ -109,7 +109,7 @@ namespace CarWasher.Projectiles
 			if ( stunnedPlayer )
 			{
 				// Follows the player for the same eight seconds given to the paralysis particle.
-				if ( stunTimer < 8.0 )
+				if ( stunTimer < Config.Projectiles.BlowDart.StunTime )
 				{
 					m_sprite.Center = Globals.player.Sprite.Center;
 					stunTimer += gameTime.ElapsedGameTime.TotalSeconds;

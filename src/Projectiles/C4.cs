@@ -28,7 +28,7 @@ namespace CarWasher.Projectiles
         {
             this.targetPosition = targetPosition;
             m_moveDirection = Vector2.Normalize(targetPosition - position);
-            m_moveSpeed = 180f;
+            m_moveSpeed = Config.Projectiles.C4.MovementSpeed;
             SetAnimation(Direction.East, ProjectileAction.Move);
             m_sprite.CurrentFrame = m_currentAnim[m_animSequence].Frame;
             m_sprite.Center = position;
@@ -54,7 +54,7 @@ namespace CarWasher.Projectiles
                 if (!isDefused)
                 {
                     // Beeps roughly every quarter second while armed.
-                    if (soundDelay < .25) soundDelay += gameTime.ElapsedGameTime.TotalSeconds;
+                    if (soundDelay < Config.Projectiles.C4.BeepSoundDelay) soundDelay += gameTime.ElapsedGameTime.TotalSeconds;
                     else
                     {
                         Sound.SoundManager.PlayCue("C4Beep");
@@ -64,7 +64,7 @@ namespace CarWasher.Projectiles
                     explosionTimer += gameTime.ElapsedGameTime.TotalSeconds;
                     // The charge explodes a little over two seconds after arriving unless defused
                     // first.
-                    if (explosionTimer > 2) 
+                    if (explosionTimer > Config.Projectiles.C4.ExplosionDelay) 
                     { 
                         Explode();
                     }
@@ -74,7 +74,7 @@ namespace CarWasher.Projectiles
                     fadeOutTime += gameTime.ElapsedGameTime.TotalSeconds;
                     // Fades alpha linearly over one second, e.g. 0.4 s after defusing alpha is
                     // 0.6.
-                    m_sprite.Alpha = MathHelper.Clamp((float)(1 - (fadeOutTime / 1)), 0f, 1f);
+                    m_sprite.Alpha = MathHelper.Clamp((float)(1 - (fadeOutTime / Config.Projectiles.C4.FadeOutTime)), 0f, 1f);
                     if (m_sprite.Alpha == 0)
                     {
                         Globals.carQueue.PauseLeadCarMovement = false;

@@ -40,7 +40,7 @@ namespace CarWasher.Projectiles
             {
                 fadeOutTime += gameTime.ElapsedGameTime.TotalSeconds;
                 // Fades alpha linearly over half a second, e.g. 0.2 s into the fade alpha is 0.6.
-                m_sprite.Alpha = MathHelper.Clamp((float)(1 - (fadeOutTime / .5)), 0f, 1f);
+                m_sprite.Alpha = MathHelper.Clamp((float)(1 - (fadeOutTime / Config.Cars.ExplosionFadeOutTime)), 0f, 1f);
                 if (m_sprite.Alpha == 0)
                 {
                     Action = ProjectileAction.Done;

@@ -27,7 +27,7 @@ namespace CarWasher.Projectiles
             if (!hasExploded)
             {
                 explosionTimer += gameTime.ElapsedGameTime.TotalSeconds;
-                if (explosionTimer > .75)
+                if (explosionTimer > Config.Projectiles.KiteBomb.ExplosionDelay)
                 {
                     Explode();
                 }
@@ -36,7 +36,7 @@ namespace CarWasher.Projectiles
             {
                 fadeOutTime += gameTime.ElapsedGameTime.TotalSeconds;
                 // Fades alpha linearly over one second after the blast.
-                m_sprite.Alpha = MathHelper.Clamp((float)(1 - (fadeOutTime / 1)), 0f, 1f);
+                m_sprite.Alpha = MathHelper.Clamp((float)(1 - (fadeOutTime / Config.Projectiles.KiteBomb.FadeOutTime)), 0f, 1f);
                 if (m_sprite.Alpha == 0)
                 {
                     Action = ProjectileAction.Done;

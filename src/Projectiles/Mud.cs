@@ -27,13 +27,13 @@ namespace CarWasher.Projectiles
             : base(ProjectileType.Mud)
         {
             m_moveDirection = moveDirection;
-            m_moveSpeed = 180.0f;
+            m_moveSpeed = Config.Projectiles.Mud.MovementSpeed;
             // Only the horizontal sign picks the animation; a zero X counts as East.
             Direction = (moveDirection.X < 0) ? Direction.West : Direction.East;
             SetAnimation(Direction, ProjectileAction.Move);
             m_sprite.CurrentFrame = m_currentAnim[m_animSequence].Frame;
             m_sprite.Center = position;
-            m_dirtiness = 200.0f;
+            m_dirtiness = Config.Projectiles.Mud.Dirtiness;
 
             SoundManager.PlayCue("FlyingProjectile");
         }

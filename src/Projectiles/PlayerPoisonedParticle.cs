@@ -26,7 +26,7 @@ namespace CarWasher.Projectiles
             poisonTimer = 0;
             poisonTime = duration;
 
-            InputManager.DelayInput(0.3);
+            InputManager.DelayInput(Config.Projectiles.PoisonDart.InputDelayTime);
         }
 
         public override void Update(GameTime gameTime)
@@ -38,7 +38,7 @@ namespace CarWasher.Projectiles
                 poisonTimer += gameTime.ElapsedGameTime.TotalSeconds;
                 // Set again each frame, in case another poison ending has just released the
                 // controls.
-                InputManager.DelayInput(0.3);
+                InputManager.DelayInput(Config.Projectiles.PoisonDart.InputDelayTime);
             }
             else
             {

@@ -23,7 +23,7 @@ namespace CarWasher.Projectiles
 			targetPosition = target;
 			m_moveDirection = targetPosition - position;
 			m_moveDirection.Normalize();
-			m_moveSpeed = 180f;
+			m_moveSpeed = Config.Ninjas.FrogSummoner_PlayerSpitMovementSpeed;
 		}
 
 		public override void Update( GameTime gameTime )

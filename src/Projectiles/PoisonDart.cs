@@ -53,7 +53,7 @@ namespace CarWasher.Projectiles
 
         public override void Update(GameTime gameTime)
         {
-            if (hitDelayTimer < 1.25)
+            if (hitDelayTimer < Config.Projectiles.PoisonDart.HitDelay)
             {
                 hitDelayTimer += gameTime.ElapsedGameTime.TotalSeconds;
                 return; 

@@ -25,7 +25,7 @@ namespace CarWasher.Projectiles
             :base(ProjectileType.Shuriken)
         {
             m_moveDirection = moveDirection;
-            m_moveSpeed = 180f;
+            m_moveSpeed = Config.Projectiles.Shuriken.MovementSpeed;
 
             // Only the horizontal sign picks the facing; a zero X counts as East.
             Direction = moveDirection.X < 0 ? Direction.West : Direction.East;
@@ -33,7 +33,7 @@ namespace CarWasher.Projectiles
             m_sprite.CurrentFrame = m_currentAnim[m_animSequence].Frame;
             m_sprite.Center = position;
             // Dirtiness value carried by this projectile; 200 matches the flame ninja's Dirtiness.
-            m_dirtiness = 200f;
+            m_dirtiness = Config.Projectiles.Shuriken.Dirtiness;
             
             Sound.SoundManager.PlayCue("FlyingProjectile");
         }

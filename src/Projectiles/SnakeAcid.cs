@@ -27,7 +27,7 @@ namespace CarWasher.Projectiles
         {
             m_moveDirection = targetPosition - position;
             m_moveDirection.Normalize();
-            m_moveSpeed = 180.0f;
+            m_moveSpeed = Config.Projectiles.SnakeSpit.MovementSpeed;
 
             // The animation always uses the East frames. The heading is shown through sprite
             // rotation instead.

@@ -28,7 +28,7 @@ namespace CarWasher.Projectiles
 			// 180 px/s toward where the target was at that moment, not where it is now.
 			m_moveDirection = targetPosition - position;
 			m_moveDirection.Normalize();
-			m_moveSpeed = 180f;
+			m_moveSpeed = Config.Projectiles.SnakeSpit.MovementSpeed;
 			
 			Direction = CarWasher.Direction.East;
 

@@ -37,7 +37,7 @@ namespace CarWasher.Projectiles
             targetPosition = target;
             // Target is fixed at launch; the star flies straight to that point.
             m_moveDirection = Vector2.Normalize(target - position);
-            m_moveSpeed = 180f;
+            m_moveSpeed = Config.Projectiles.ThrowingStar.MovementSpeed;
 
             Direction = m_moveDirection.X < 0 ? Direction.West : Direction.East;
             SetAnimation(Direction, ProjectileAction.Move);

@@ -18,7 +18,7 @@ namespace CarWasher.Projectiles
             : base(ProjectileType.WaterBalloon)
         {
             m_moveDirection = moveDirection;
-            m_moveSpeed = 180.0f;
+            m_moveSpeed = Config.Projectiles.WaterBalloon.MovementSpeed;
             // Facing is chosen by horizontal sign only; a purely vertical throw (X == 0) faces
             // right.
             Direction = (moveDirection.X < 0) ? Direction.Left : Direction.Right;
@@ -27,7 +27,7 @@ namespace CarWasher.Projectiles
             // before its first animate call.
             m_sprite.CurrentFrame = m_currentAnim[m_animSequence].Frame;
             m_sprite.Center = position;
-            m_dirtiness = 100.0f;
+            m_dirtiness = Config.Projectiles.WaterBalloon.Dirtiness;
 
             SoundManager.PlayCue("FlyingProjectile");
         }
