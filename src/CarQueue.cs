@@ -173,15 +173,15 @@ namespace CarWasher
         {
             // Each later check overrides the one before, so the highest upgrade owned sets the
             // chance of a car entering, as a percentage.
-            m_enterChance = 10;
+            m_enterChance = Config.Cars.TurnInRate_Default;
             if (Globals.upgradeManager.HasUpgrade(UpgradeType.Sign))
-                m_enterChance = 15;
+                m_enterChance = Config.Cars.TurnInRate_WithSignGuy;
             if (Globals.upgradeManager.HasUpgrade(UpgradeType.GiantSign))
-                m_enterChance = 25;
+                m_enterChance = Config.Cars.TurnInRate_WithGiantSign;
             if (Globals.upgradeManager.HasUpgrade(UpgradeType.Cheerleaders))
-                m_enterChance = 33;
+                m_enterChance = Config.Cars.TurnInRate_WithCheerleaders;
             if (Globals.upgradeManager.HasUpgrade(UpgradeType.BikiniCheerleaders))
-                m_enterChance = 40;
+                m_enterChance = Config.Cars.TurnInRate_WithBikiniCheerleaders;
             
 	     // Spawn random car.
             SpawnRandomCar(gameTime, gameLevel);

@@ -659,7 +659,7 @@ namespace CarWasher
                 if (currentTool.Type == ToolType.Glued)
                 {
                     //glue lasts 10 seconds, after that player get freeded
-                    if(gluedTimer < 10){
+                    if(gluedTimer < Config.Projectiles.GlueBomb.PlayerStunTime){
                         // Glue lasts about 10 seconds of game time. The early return skips nothing
                         // else, since this is the last step.
                         gluedTimer += gameTime.ElapsedGameTime.TotalSeconds;

@@ -307,64 +307,64 @@ namespace CarWasher.Input
                                     // RightThumbstickDown; staying at -0.6 does not fire again.
                                     if (button == Buttons.RightThumbstickDown)
                                     {
-                                        if ((padStates[i].ThumbSticks.Right.Y <= -0.5) &&
-                                            (prevPadStates[i].ThumbSticks.Right.Y > -0.5))
+                                        if ((padStates[i].ThumbSticks.Right.Y <= -Config.GameplaySettings.GamepadThumbstickThreshold) &&
+                                            (prevPadStates[i].ThumbSticks.Right.Y > -Config.GameplaySettings.GamepadThumbstickThreshold))
                                         {
                                             NewButtonPressed(pi, button, padStates[i].ThumbSticks);
                                         }
                                     }
                                     if (button == Buttons.RightThumbstickLeft)
                                     {
-                                        if ((padStates[i].ThumbSticks.Right.X <= -0.5) &&
-                                            (prevPadStates[i].ThumbSticks.Right.X > -0.5))
+                                        if ((padStates[i].ThumbSticks.Right.X <= -Config.GameplaySettings.GamepadThumbstickThreshold) &&
+                                            (prevPadStates[i].ThumbSticks.Right.X > -Config.GameplaySettings.GamepadThumbstickThreshold))
                                         {
                                             NewButtonPressed(pi, button, padStates[i].ThumbSticks);
                                         }
                                     }
                                     if (button == Buttons.RightThumbstickRight)
                                     {
-                                        if ((padStates[i].ThumbSticks.Right.X >= 0.5) &&
-                                            (prevPadStates[i].ThumbSticks.Right.X < 0.5))
+                                        if ((padStates[i].ThumbSticks.Right.X >= Config.GameplaySettings.GamepadThumbstickThreshold) &&
+                                            (prevPadStates[i].ThumbSticks.Right.X < Config.GameplaySettings.GamepadThumbstickThreshold))
                                         {
                                             NewButtonPressed(pi, button, padStates[i].ThumbSticks);
                                         }
                                     }
                                     if (button == Buttons.RightThumbstickUp)
                                     {
-                                        if ((padStates[i].ThumbSticks.Right.Y >= 0.5) &&
-                                            (prevPadStates[i].ThumbSticks.Right.Y < 0.5))
+                                        if ((padStates[i].ThumbSticks.Right.Y >= Config.GameplaySettings.GamepadThumbstickThreshold) &&
+                                            (prevPadStates[i].ThumbSticks.Right.Y < Config.GameplaySettings.GamepadThumbstickThreshold))
                                         {
                                             NewButtonPressed(pi, button, padStates[i].ThumbSticks);
                                         }
                                     }
                                     if (button == Buttons.LeftThumbstickDown)
                                     {
-                                        if ((padStates[i].ThumbSticks.Left.Y <= -0.5) &&
-                                            (prevPadStates[i].ThumbSticks.Left.Y > -0.5))
+                                        if ((padStates[i].ThumbSticks.Left.Y <= -Config.GameplaySettings.GamepadThumbstickThreshold) &&
+                                            (prevPadStates[i].ThumbSticks.Left.Y > -Config.GameplaySettings.GamepadThumbstickThreshold))
                                         {
                                             NewButtonPressed(pi, button, padStates[i].ThumbSticks);
                                         }
                                     }
                                     if (button == Buttons.LeftThumbstickLeft)
                                     {
-                                        if ((padStates[i].ThumbSticks.Left.X <= -0.5) &&
-                                            (prevPadStates[i].ThumbSticks.Left.X > -0.5))
+                                        if ((padStates[i].ThumbSticks.Left.X <= -Config.GameplaySettings.GamepadThumbstickThreshold) &&
+                                            (prevPadStates[i].ThumbSticks.Left.X > -Config.GameplaySettings.GamepadThumbstickThreshold))
                                         {
                                             NewButtonPressed(pi, button, padStates[i].ThumbSticks);
                                         }
                                     }
                                     if (button == Buttons.LeftThumbstickRight)
                                     {
-                                        if ((padStates[i].ThumbSticks.Left.X >= 0.5) &&
-                                            (prevPadStates[i].ThumbSticks.Left.X < 0.5))
+                                        if ((padStates[i].ThumbSticks.Left.X >= Config.GameplaySettings.GamepadThumbstickThreshold) &&
+                                            (prevPadStates[i].ThumbSticks.Left.X < Config.GameplaySettings.GamepadThumbstickThreshold))
                                         {
                                             NewButtonPressed(pi, button, padStates[i].ThumbSticks);
                                         }
                                     }
                                     if (button == Buttons.LeftThumbstickUp)
                                     {
-                                        if ((padStates[i].ThumbSticks.Left.Y >= 0.5) &&
-                                            (prevPadStates[i].ThumbSticks.Left.Y < 0.5))
+                                        if ((padStates[i].ThumbSticks.Left.Y >= Config.GameplaySettings.GamepadThumbstickThreshold) &&
+                                            (prevPadStates[i].ThumbSticks.Left.Y < Config.GameplaySettings.GamepadThumbstickThreshold))
                                         {
                                             NewButtonPressed(pi, button, padStates[i].ThumbSticks);
                                         }

@@ -43,13 +43,13 @@ namespace CarWasher.Upgrades
                 currentCar = Globals.carQueue.GetCarInQueue(2);
             }
 
-            if (currentCar != null && currentCar.IsIdling && currentCar.CleanlinessValue >= 400)
+            if (currentCar != null && currentCar.IsIdling && currentCar.CleanlinessValue >= Config.Items.Upgrades.AutoSprayer_MaxCleanlinessEffective)
             {
                 Rectangle carRect = currentCar.Sprite.Bounds;
 
                 if (carRect.Intersects(m_sprite.Bounds))
                 {
-                    currentCar.ModifyCleanliness(-20 * (float)gameTime.ElapsedGameTime.TotalSeconds);
+                    currentCar.ModifyCleanliness(-Config.Items.Upgrades.AutoSprayer_CleaningPower * (float)gameTime.ElapsedGameTime.TotalSeconds);
                 }
 
                 if (sprayerSound == null)

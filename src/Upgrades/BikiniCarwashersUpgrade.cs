@@ -39,7 +39,7 @@ namespace CarWasher.Upgrades
             {
                 SwitchCars();
                 // The helper picks a car to wash every 10 seconds.
-                timeCounter = 10000;
+                timeCounter = Config.Items.Upgrades.BikiniCarwashers_CarFocusTime;
             }
             // The cached position changes only when the car has moved more than 10 pixels, so
             // small jitters do not shake the sprite.
@@ -119,8 +119,8 @@ namespace CarWasher.Upgrades
             {
                 // Only changes cleanliness at 300 or above, by -25 per second; the helper takes no
                 // part below that.
-                if(currentCar.CleanlinessValue >= 300)
-                    currentCar.ModifyCleanliness(-25*(float)(gameTime.ElapsedGameTime.TotalSeconds));
+                if(currentCar.CleanlinessValue >= Config.Items.Upgrades.BikiniCarwashers_MaxCleanlinessEffective)
+                    currentCar.ModifyCleanliness(-Config.Items.Upgrades.BikiniCarwashers_CleaningPower*(float)(gameTime.ElapsedGameTime.TotalSeconds));
                 if (flipCounter <= 0)
                 {
                     behindCar = !behindCar;

@@ -74,7 +74,7 @@ namespace CarWasher.Upgrades
                         {
                             cheeringSound.Play();
                         }
-                        cheeringDelay = RandomNumbers.Rand.Next(10000, 50000);
+                        cheeringDelay = RandomNumbers.Rand.Next(Config.Items.Upgrades.Bleachers_CheeringSoundDelayMin, Config.Items.Upgrades.Bleachers_CheeringSoundDelayMax);
                     }
                 }
                 else
@@ -94,7 +94,7 @@ namespace CarWasher.Upgrades
             // Next's upper bound is exclusive, giving 0..100. 0–75 gives 10–50 money and frames
             // 1–3, 76–95 gives 50–70 and frames 4–5, and 96–100 gives 70–100 and frame 6.
             int chance = RandomNumbers.Rand.Next(0, 101);
-            if (chance <= 75)
+            if (chance <= Config.Items.Upgrades.Bleachers_LowRangeIncomeChance)
             {
                 addmission = RandomNumbers.Rand.Next(10, 51);
                 m_animSequence = RandomNumbers.Rand.Next(1, 4);

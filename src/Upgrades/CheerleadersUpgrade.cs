@@ -46,7 +46,7 @@ namespace CarWasher.Upgrades
                         cheeringSound = SoundManager.GetCue("Cheerleaders");
                         cheeringSound.Play();
                         // The next cheer waits a random 10–50 seconds, in milliseconds.
-                        cheeringDelay = RandomNumbers.Rand.Next(10000, 50000);
+                        cheeringDelay = RandomNumbers.Rand.Next(Config.Items.Upgrades.Cheerleaders_CheeringSoundDelayMin, Config.Items.Upgrades.Cheerleaders_CheeringSoundDelayMax);
 
                     }
                 }

@@ -104,7 +104,7 @@ namespace CarWasher.Upgrades
 
 					if (currentNinja.CanKillPlayer)
 					{
-						if (chance <= 20)
+						if (chance <= Config.Items.Upgrades.NingaDefense_KillerNinjaChance)
 						{
 							SpawnPirate(currentNinja);
 						}
@@ -112,7 +112,7 @@ namespace CarWasher.Upgrades
 					
 					else
 					{						
-						if (chance <= 10)
+						if (chance <= Config.Items.Upgrades.NinjaDefense_NormalNinjaChance)
 						{
 							SpawnPirate(currentNinja);
 						}

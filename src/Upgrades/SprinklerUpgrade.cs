@@ -43,14 +43,14 @@ namespace CarWasher.Upgrades
 
             if (currentCar != null)
             {
-                if (currentCar.IsIdling && currentCar.CleanlinessValue >= 400 && currentCarCleanAmount < 100)
+                if (currentCar.IsIdling && currentCar.CleanlinessValue >= Config.Items.Upgrades.Sprinkler_MaxCleanlinessEffective && currentCarCleanAmount < Config.Items.Upgrades.Sprinkler_MaxCleaningAmount)
                 {
                     Rectangle sprayRect = new Rectangle((int)(m_sprite.Position.X + sprinklerAnimOffset.X), (int)(m_sprite.Position.Y + sprinklerAnimOffset.Y),
                         sprinklerAnimRect.Width, sprinklerAnimRect.Height);
                     if (currentCar.Sprite.Bounds.Intersects(sprayRect))
                     {
-                        currentCar.ModifyCleanliness(-10 * (float)gameTime.ElapsedGameTime.TotalSeconds);
-                        currentCarCleanAmount += 10 * (float)gameTime.ElapsedGameTime.TotalSeconds;
+                        currentCar.ModifyCleanliness(-Config.Items.Upgrades.Sprinkler_CleaningPower * (float)gameTime.ElapsedGameTime.TotalSeconds);
+                        currentCarCleanAmount += Config.Items.Upgrades.Sprinkler_CleaningPower * (float)gameTime.ElapsedGameTime.TotalSeconds;
                     }
                 }
             }

@@ -111,23 +111,23 @@ namespace CarWasher.Upgrades
 			{
 				case UpgradeType.Sign: cost = SignUpgrade.Cost; break;
 
-				case UpgradeType.GiantSign: cost = 250; break;
+				case UpgradeType.GiantSign: cost = Config.Items.Upgrades.GiantSign_Cost; break;
 
-				case UpgradeType.Cheerleaders: cost = 750; break;
+				case UpgradeType.Cheerleaders: cost = Config.Items.Upgrades.Cheerleaders_Cost; break;
 
-				case UpgradeType.BikiniCheerleaders: cost = 1300; break;
+				case UpgradeType.BikiniCheerleaders: cost = Config.Items.Upgrades.BikiniCheerleaders_Cost; break;
 
-				case UpgradeType.BikiniCarwashers: cost = 2000; break;
+				case UpgradeType.BikiniCarwashers: cost = Config.Items.Upgrades.BikiniCarwashers_Cost; break;
 
-				case UpgradeType.Sprinkler: cost = 150; break;
+				case UpgradeType.Sprinkler: cost = Config.Items.Upgrades.Sprinkler_Cost; break;
 
-				case UpgradeType.VendingMachine: cost = 500; break;
+				case UpgradeType.VendingMachine: cost = Config.Items.Upgrades.VendingMachine_Cost; break;
 
-				case UpgradeType.AutoSprayer: cost = 700; break;
+				case UpgradeType.AutoSprayer: cost = Config.Items.Upgrades.AutoSprayer_Cost; break;
 
-				case UpgradeType.Bleachers: cost = 1500; break;
+				case UpgradeType.Bleachers: cost = Config.Items.Upgrades.Bleachers_Cost; break;
 				
-				case UpgradeType.NinjaDefense: cost = 2500; break;
+				case UpgradeType.NinjaDefense: cost = Config.Items.Upgrades.NinjaDefense_Cost; break;
 
 				default: throw new System.Exception( "upgrade not implemented yet" );
 			}

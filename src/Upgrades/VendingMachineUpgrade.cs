@@ -109,19 +109,19 @@ namespace CarWasher.Upgrades
             // payout.
             int r = RandomNumbers.Rand.Next(101);
 
-            if (r<50)
+            if (r<Config.Items.Upgrades.VendingMachine_UsagePercentage)
             {
                 int monies = 0;
 
                 int r2 = RandomNumbers.Rand.Next(101);
                 // Of payouts, r2 < 10 gives 5 (about 10%); the rest give 2.
-                if (r2 <10)
+                if (r2 <Config.Items.Upgrades.VendingMachine_BigSpenderPercentage)
                 {
-                    monies = 5;
+                    monies = Config.Items.Upgrades.VendingMachine_BigSpenderAmount;
                 }
                 else
                 {
-                    monies = 2;
+                    monies = Config.Items.Upgrades.VendingMachine_RegularSpenderAmount;
                 }
 
                 Globals.player.Money += monies;

@@ -53,7 +53,7 @@ namespace CarWasher.StateManagement.States
         protected override bool IsEndGameCriteriaMet()
         {
             //If the player dies, reaches 5k, or goes below 0k, end the game.
-            return !Globals.player.IsAlive || Globals.player.Money < 0 || Globals.player.Money >= 5000;
+            return !Globals.player.IsAlive || Globals.player.Money < 0 || Globals.player.Money >= Config.ExtraGameModes.Race_GoalAmount;
         }
 
 
@@ -227,11 +227,11 @@ namespace CarWasher.StateManagement.States
         protected override bool IsEndGameCriteriaMet()
         {
             // The base end criteria still apply too, so the player dying also ends this mode.
-            return numCarsDestroyed >= 5 || base.IsEndGameCriteriaMet();
+            return numCarsDestroyed >= Config.ExtraGameModes.EndlessSummer_MaximumDestroyedCars || base.IsEndGameCriteriaMet();
         }
 
         protected override void SetGoalsText() {
-            m_gui.SetGoalsText("Day " + m_day.ToString()  + "   Cars Destroyed " + numCarsDestroyed.ToString() + "/" + (5).ToString());
+            m_gui.SetGoalsText("Day " + m_day.ToString()  + "   Cars Destroyed " + numCarsDestroyed.ToString() + "/" + Config.ExtraGameModes.EndlessSummer_MaximumDestroyedCars.ToString());
         }
     }
 

@@ -373,7 +373,7 @@ namespace CarWasher.StateManagement.States
                             // From here on, descriptions are one long line passed to AddCaption
                             // instead of text with explicit newlines.
                             m_visibleButtons[index].AddCaption(20, 46, 
-                                "Cost: $" + 250 + 
+                                "Cost: $" + Config.Items.Upgrades.GiantSign_Cost + 
                                 "        Effect: Nothing like a huge sign to attract attention.  It's totally not compensating for anything.", 12);
                         }
                         else if (!Globals.upgradeManager.HasUpgrade(UpgradeType.Cheerleaders))
@@ -383,7 +383,7 @@ namespace CarWasher.StateManagement.States
                             m_visibleButtons[index].Text.Add(new Caption(80, 10, "Cheerleaders", 18));
 
                             m_visibleButtons[index].AddCaption(20, 46,
-                                "Cost: $" + 750 + 
+                                "Cost: $" + Config.Items.Upgrades.Cheerleaders_Cost + 
                                 "        Effect: Signs are all well and good, but hiring some girls from school is a lot more effective.", 12);
                         }
                         else if (!Globals.upgradeManager.HasUpgrade(UpgradeType.BikiniCheerleaders))
@@ -393,7 +393,7 @@ namespace CarWasher.StateManagement.States
                             m_visibleButtons[index].Text.Add(new Caption(80, 10, "Bikini Cheerleaders", 18));
 
                             m_visibleButtons[index].AddCaption(20, 46,
-                                "Cost: $" + 1300 +
+                                "Cost: $" + Config.Items.Upgrades.BikiniCheerleaders_Cost +
                                 "        Effect: What's better than cheerleaders?  Cheerleaders in bikinis!  Of course, the girls will want a raise...", 12);
                         }
                         else
@@ -411,7 +411,7 @@ namespace CarWasher.StateManagement.States
                             m_visibleButtons[index].Text.Add(new Caption(80, 10, "Sprinkler", 18));
 
                             m_visibleButtons[index].AddCaption(20, 46,
-                                "Cost: $" + 150 + 
+                                "Cost: $" + Config.Items.Upgrades.Sprinkler_Cost + 
                                 "        Effect: A little garden sprinkler may not seem all that useful, but it can help wash the cars a little.", 12);
                         }
                         else if (!Globals.upgradeManager.HasUpgrade(UpgradeType.VendingMachine))
@@ -421,7 +421,7 @@ namespace CarWasher.StateManagement.States
                             m_visibleButtons[index].Text.Add(new Caption(80, 10, "Vending Machine", 18));
 
                             m_visibleButtons[index].AddCaption(20, 46,
-                                "Cost: $" + 500 + 
+                                "Cost: $" + Config.Items.Upgrades.VendingMachine_Cost + 
                                 "        Effect: A cool drink can hit the spot on a summer day, especially when you're in line at the car wash.", 12);
                         }
                         else if (!Globals.upgradeManager.HasUpgrade(UpgradeType.AutoSprayer))
@@ -431,7 +431,7 @@ namespace CarWasher.StateManagement.States
                             m_visibleButtons[index].Text.Add(new Caption(80, 10, "Auto Sprayer", 18));
 
                             m_visibleButtons[index].AddCaption(20, 46,
-                                "Cost: $" + 700 + 
+                                "Cost: $" + Config.Items.Upgrades.AutoSprayer_Cost + 
                                 "        Effect: It sprays, it cleans cars, it sprays some more!  And, well, that's about it.  Still useful though.", 12);
                         }
                         else if (!Globals.upgradeManager.HasUpgrade(UpgradeType.Bleachers))
@@ -441,7 +441,7 @@ namespace CarWasher.StateManagement.States
                             m_visibleButtons[index].Text.Add(new Caption(80, 10, "Bleachers", 18));
 
                             m_visibleButtons[index].AddCaption(20, 46,
-                                "Cost: $" + 1500 + 
+                                "Cost: $" + Config.Items.Upgrades.Bleachers_Cost + 
                                 "        Effect: Attacking ninja isn't something you see everyday.  Maybe you could charge admission...", 12);
                         }
                         else if (!Globals.upgradeManager.HasUpgrade(UpgradeType.BikiniCarwashers))
@@ -457,7 +457,7 @@ namespace CarWasher.StateManagement.States
                                 m_visibleButtons[index].Text.Add(new Caption(80, 10, "Bikini Girl Car Washers", 18));
 
                                 m_visibleButtons[index].AddCaption(20, 46,
-                                    "Cost: $" + 2000 + 
+                                    "Cost: $" + Config.Items.Upgrades.BikiniCarwashers_Cost + 
                                     "        Effect: Standing around in bikinis is one thing, but to get the girls to work, you'll need to really pay up.", 12);
                             }
                             else
@@ -472,7 +472,7 @@ namespace CarWasher.StateManagement.States
                             m_visibleButtons[index].Text.Add(new Caption(80, 10, "Anti-Ninja Defense System", 18));
 
                             m_visibleButtons[index].AddCaption(20, 46,
-                                "Cost: $" + 2500 + 
+                                "Cost: $" + Config.Items.Upgrades.NinjaDefense_Cost + 
                                 "        Effect: Those ninja just keep getting tougher.  Maybe there's someone you could hire to help you out...", 12);
                         }
                         else
